@@ -5,7 +5,7 @@ public class AndroidManager : SdkManager
 {
 	public override void ShowInsertAd(int code)
 	{
-		SDK.playScreenAd(code);
+		SDK.playScreenAd(code, null);
 	}
 
 	public override void ShowVedioAd(int code, Action<bool> videoCompleteHandler, Action<bool> failHandler)

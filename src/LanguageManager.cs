@@ -1,6 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+//支持的语言
+public enum LanguageType
+{
+    CHINESE,
+    ENGLISH,
+}
+
 [System.Serializable]
 //每次命名新类必须要保证与Excel列值对应
 public class LanguageData

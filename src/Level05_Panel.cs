@@ -1,9 +1,7 @@
 using DG.Tweening;
-using Obi;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.U2D;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 

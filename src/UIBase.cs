@@ -1,6 +1,12 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
+//界面关闭方式
+public enum CloseType {
+    Destroy,
+    Hide,
+    MoveOut,
+}
 /// <summary>
 /// Base for panels with an optional overshoot scale animation. foreMask is active only while an
 /// open or close animation runs.

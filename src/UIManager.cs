@@ -6,6 +6,29 @@ using DG.Tweening;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
+//界面类型,名字与界面类名和预制体名一致
+public enum UIType
+{
+    Level00_LoadPanel,
+    Level01_Panel,
+    Level02_Panel,
+    Level04_Panel,
+    Level05_Panel,
+    Level06_Panel,
+    Level07_Panel,
+    Level08_Panel,
+    Level09_Panel,
+    Level10_Panel,
+    Level11_Panel,
+    Level12_Panel,
+    GroundPanel,
+    Success_Panel,
+    Fail_Panel,
+    House_Panel,
+    Collection_Panel,
+    DrawPrizePanel,
+}
+
 [Serializable]
 public class UIClass
 {

@@ -50,14 +50,14 @@ public class reward_box : MonoBehaviour {
         }
         else
         {
-            // The big box shows what the panel chose: a 0 is coins, a 1 is car b.
-            if(_panel.a==0)
+            // The big box shows what the panel chose: IsLight 0 is coins, 1 is car OpenIndex.
+            if(_panel.IsLight==0)
                 transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
-            else if(_panel.a ==1)
+            else if(_panel.IsLight ==1)
             {
                 var child = transform.GetChild(0).GetChild(0);
                 child.gameObject.SetActive(true);
-                child.GetComponent<Image>().sprite = Singleton<RewardsManager>.Instance.GetCurSprite(_panel.b);
+                child.GetComponent<Image>().sprite = Singleton<RewardsManager>.Instance.GetCurSprite(_panel.OpenIndex);
             }
         }
         keyFrame = GameObject.Find("key_frame");
@@ -123,13 +123,13 @@ public class reward_box : MonoBehaviour {
         {
             PlatformHelper.GetSdk().SendEvent("ninebox_midbox_successad", "", "");
             StartCoroutine(RewardRotate());
-            if (_panel.a == 0)
+            if (_panel.IsLight == 0)
             {
                 _panel.GetBoxMoney(500);
             }
-            else if (_panel.a == 1)
+            else if (_panel.IsLight == 1)
             {
-                Singleton<DateManager>.Instance.carIndex[Singleton<DateManager>.Instance.StoreList[_panel.b]] = true;
+                Singleton<DateManager>.Instance.carIndex[Singleton<DateManager>.Instance.StoreList[_panel.OpenIndex]] = true;
                 Singleton<DateManager>.Instance.SaveCarAmount();
             }
             // The big box spends no key, so this hides the icon at key_light_amount and needs that
