@@ -242,10 +242,12 @@ namespace UnityEngine
         }
         object Side()
         {
-            // A class that was registered and is no longer is gone from the Java side too.
-            if (className != null && !Host.javaClasses.ContainsKey(className))
+            // A class that was registered and is no longer is gone from the Java side too; a class
+            // registered again answers from its new Java side.
+            if (className == null) return javaSide;
+            if (!Host.javaClasses.TryGetValue(className, out object side))
                 throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
-            return javaSide;
+            return side;
         }
         object Invoke(string methodName, object[] args)
         {
