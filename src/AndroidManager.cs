@@ -67,4 +67,9 @@ public class AndroidManager : SdkManager
     {
         SDK.showBanner();
     }
+
+    public override void HideBanner()
+    {
+        SDK.hideBanner();
+    }
 }

@@ -26,6 +26,7 @@ using System;
 
     void Start()
     {
+        m_AndroidObject = currentActivity;
     }
 
     /// <summary>
