@@ -242,8 +242,9 @@ namespace UnityEngine
         }
         object Side()
         {
-            // A class that was registered and is no longer is gone from the Java side too.
-            if (className != null && !Host.javaClasses.ContainsKey(className))
+            // A class that was registered and is no longer is gone from the Java side too; a class
+            // registered anew answers with its new side.
+            if (className != null && !Host.javaClasses.TryGetValue(className, out javaSide))
                 throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
             return javaSide;
         }
