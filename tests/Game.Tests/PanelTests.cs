@@ -50,7 +50,7 @@ public class PanelTests
         World.Boot();
         for (int i = 1; i <= 13; i++) Host.SetScene(i, () => World.Canvas());
         DateManager d = D;
-        for (int i = 0; i < 999 && d.StoreList.Distinct().Count() < 24; i++) Host.Frame();
+        d.StoreList = Enumerable.Range(0, 24).ToArray();
         PlayerPrefs.SetInt("money", d.money_amount = money);
         PlayerPrefs.SetFloat("TreasureBox", box);
         PlayerPrefs.SetInt("LightKey", d.key_light_amount = keys);

@@ -21,7 +21,8 @@ static class World
         for (int i = 1; i <= 13; i++) Host.SetScene(i, () => Canvas());
         Host.SetScene(0, Scene0);
         Host.LoadScene(0);
-        Host.Frame();
+        // DateManager shuffles the store order over the first frames of a first run.
+        while (!PlayerPrefs.HasKey("StSprite")) Host.Frame();
     }
 
     /// <summary>Loads a level scene now, with the objects the builder adds to its Canvas.</summary>
