@@ -9,7 +9,7 @@ public class HouseTests
 {
     public class Plugin
     {
-        public readonly List<string> Events = new List<string>();
+        public List<string> Events = new List<string>();
         public void sendEvent(string name, string value) { Events.Add(name); }
         public void playScreenOrVideo(int pos, AndroidJavaProxy cb) { cb.Invoke("OnResult", new object[] { true }); }
     }
@@ -17,10 +17,11 @@ public class HouseTests
     // Runs the step with the ad plugin registered (ads play) and gives the events sent.
     internal static List<string> Played(System.Action step)
     {
+        const string api = "com.tomato.plugins.PluginAPI";
         Plugin java = new Plugin();
-        Host.RegisterJavaClass("com.tomato.plugins.PluginAPI", java);
+        Host.RegisterJavaClass(api, java);
         try { step(); }
-        finally { Host.RegisterJavaClass("com.tomato.plugins.PluginAPI", null); }
+        finally { Host.RegisterJavaClass(api, null); }
         return java.Events;
     }
 
