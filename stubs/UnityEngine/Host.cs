@@ -420,7 +420,7 @@ namespace UnityEngine
                 co.resumeFrame = frameCount + 1;
                 co.resumeTime = 0;
                 co.waitFor = null;
-                if (y is WaitForSeconds w) co.resumeTime = (float)(time + w.seconds);
+                if (y is WaitForSeconds w) co.resumeTime = time + w.seconds;
                 else if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 else if (y is Coroutine || y is AsyncOperation) co.waitFor = y;
                 return;

@@ -217,7 +217,7 @@ namespace UnityEngine
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int resumeFrame;
-        internal float resumeTime;
+        internal double resumeTime;
         internal object waitFor;
     }
     public sealed class WaitForSeconds : YieldInstruction

@@ -22,7 +22,7 @@ static class World
         Host.SetScene(0, Scene0);
         Host.LoadScene(0);
         // DateManager shuffles the store order over the first frames of a first run.
-        while (!PlayerPrefs.HasKey("StSprite")) Host.Frame();
+        do Host.Frame(); while (!PlayerPrefs.HasKey("StSprite"));
     }
 
     /// <summary>Loads a level scene now, with the objects the builder adds to its Canvas.</summary>
