@@ -6,20 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-static class PeoplePrefabs
-{
-    // The people prefabs are in the build from launch, so PeopleManager finds them at boot.
-    [System.Runtime.CompilerServices.ModuleInitializer]
-    internal static void Register()
-    {
-        for (int i = 1; i <= 8; i++)
-        {
-            string n = i.ToString();
-            Host.RegisterPrefab("Prefabs/People/" + n, () => new GameObject(n, typeof(Animator)));
-        }
-    }
-}
-
 public class HelperTests
 {
     static void Scene(Action build) { World.Scene(12, build); Host.SetScene(12, () => World.Canvas()); }

@@ -38,13 +38,6 @@ public class LevelTests1
         GameManager.Instance.GameDiff = diff;
         Panel<UIBase>(UIType.Success_Panel, null);
         Panel<Fail_Panel>(UIType.Fail_Panel, null, 3);
-        List<GameObject> people = PeopleManager.Instance.peopleList;
-        people.Clear();
-        for (int i = 1; i <= 8; i++)
-        {
-            Host.RegisterPrefab("Prefabs/People/" + i, () => C<Animator>("man", null, "Player").gameObject);
-            people.Add(Resources.Load<GameObject>("Prefabs/People/" + i));
-        }
     }
 
     static void Particle() { C<particle>("ps", null, "particle").gameObject.AddComponent<ParticleSystem>(); }

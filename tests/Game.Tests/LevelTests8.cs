@@ -345,9 +345,6 @@ public class LevelTests8
             World.Children(World.Obj("c", p.transform).transform, 2, typeof(Text));
         });
         World.Boot();
-        for (int i = 1; i <= 8; i++)
-            Host.RegisterPrefab("Prefabs/People/" + i, () => Tagged("" + i, "Player", typeof(Animator), typeof(BoxCollider)));
-        PeopleManager.Instance.peopleList = Enumerable.Range(1, 8).Select(i => Resources.Load<GameObject>("Prefabs/People/" + i)).ToList();
         UnityEngine.Random.InitState(11);
         errors = Level(8, UIType.Level08_Panel, () =>
         {

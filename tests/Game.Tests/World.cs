@@ -14,6 +14,17 @@ static class World
 {
     static bool booted;
 
+    // The people prefabs ship with the game, so PeopleManager finds them at boot.
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void People()
+    {
+        for (int i = 1; i <= 8; i++)
+        {
+            string n = i.ToString();
+            Host.RegisterPrefab("Prefabs/People/" + n, () => new GameObject(n, typeof(Animator), typeof(BoxCollider)) { tag = "Player" });
+        }
+    }
+
     public static void Boot()
     {
         if (booted) return;
