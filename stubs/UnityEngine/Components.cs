@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
         public int cullingMask = -1;
 
         public static Camera main
@@ -52,7 +51,6 @@ namespace UnityEngine
     public class Collider : Behaviour
     {
         public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
         internal virtual bool Raycast(Ray ray, out float distance) { distance = 0; return false; }
         internal virtual bool Overlaps(Vector3 point, float radius) { return false; }
     }
@@ -160,22 +158,20 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, DefaultRaycastLayers); }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             List<Collider> list = new List<Collider>();
-            foreach (Collider col in Colliders(layerMask)) if (col.Overlaps(position, radius)) list.Add(col);
+            foreach (Collider col in Colliders(DefaultRaycastLayers)) if (col.Overlaps(position, radius)) list.Add(col);
             return list.ToArray();
         }
     }
 
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None = 0 }
 
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public bool isKinematic;
         public RigidbodyConstraints constraints;
         public Vector3 velocity;
 
@@ -243,7 +239,6 @@ namespace UnityEngine
             set { while (positions.Count < value) positions.Add(Vector3.zero); if (positions.Count > value) positions.RemoveRange(value, positions.Count - value); }
         }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 }
 

@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static int pendingScene = -1;
         internal static int activeScene;
         internal static double time, realTime;
-        internal static float deltaTime, unscaledDeltaTime, timeScale = 1;
+        internal static float deltaTime, timeScale = 1;
         internal static int frameCount;
 
         /// <summary>Exceptions thrown by scripts; the engine logs them and goes on, as Unity does.</summary>
@@ -90,7 +90,6 @@ namespace UnityEngine
         public static void Frame(float dt = 1 / 60f)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             realTime += dt;
@@ -220,7 +219,7 @@ namespace UnityEngine
                 if (child.gameObject.activeSelfFlag) ActivateNow(child.gameObject);
         }
 
-        internal static void Deactivate(GameObject go, bool _ = false)
+        internal static void Deactivate(GameObject go)
         {
             if (go.isAsset) return;
             foreach (Component c in go.components.ToArray())

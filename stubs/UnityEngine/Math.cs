@@ -213,7 +213,6 @@ namespace UnityEngine
         // The int overload leaves out max; the float overload includes it.
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
         public static void InitState(int seed) { rng = new System.Random(seed); }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
@@ -30,7 +29,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
         public override bool Equals(object o) { return o is Object obj ? this == obj : (o == null && destroyed); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public int GetInstanceID() { return GetHashCode(); }
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0); }
@@ -76,7 +74,6 @@ namespace UnityEngine
         {
             get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -111,7 +108,6 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && c is T tc) list.Add(tc);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>() { T[] all = GetComponentsInChildren<T>(); return all.Length > 0 ? all[0] : default(T); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -154,12 +150,12 @@ namespace UnityEngine
             foreach (GameObject go in Host.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in Host.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
     }
 
     public class Component : Object
@@ -169,11 +165,9 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type t) { return owner.GetComponent(t); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
@@ -198,7 +192,6 @@ namespace UnityEngine
                 else if (value && awoken && !destroyed && gameObject.activeInHierarchy) { enableCalled = true; Host.Call(this, "OnEnable", null, false); }
             }
         }
-        public bool isActiveAndEnabled { get { return enableCalled; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -264,7 +257,7 @@ namespace UnityEngine
             }
             if (gameObject.isAsset) return;
             bool now = gameObject.activeInHierarchy;
-            if (was && !now) Host.Deactivate(gameObject, true);
+            if (was && !now) Host.Deactivate(gameObject);
             if (!was && now) Host.Activate(gameObject);
         }
         public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
@@ -298,8 +291,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -342,6 +333,5 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
     }
 }

@@ -14,10 +14,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Host.deltaTime; } }
-        public static float unscaledDeltaTime { get { return Host.unscaledDeltaTime; } }
         public static float time { get { return (float)Host.time; } }
         public static float realtimeSinceStartup { get { return (float)Host.realTime; } }
-        public static int frameCount { get { return Host.frameCount; } }
         public static float timeScale { get { return Host.timeScale; } set { Host.timeScale = value; } }
     }
 
@@ -25,9 +23,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
-        public static void Save() { }
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
@@ -158,7 +154,7 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -291,8 +287,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { return "Scene" + buildIndex; } }
     }
 
-    public enum LoadSceneMode { Single }
-
     public static class SceneManager
     {
         public static event Events.UnityAction<Scene, Scene> activeSceneChanged;
@@ -315,6 +309,5 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
