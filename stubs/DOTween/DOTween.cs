@@ -12,10 +12,9 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Unset, Linear, OutQuad, OutCirc, OutBounce }
+    public enum Ease { Linear, OutQuad, OutCirc, OutBounce }
     public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast, WorldAxisAdd }
-    public enum ScrambleMode { None }
 
     public abstract class Tween
     {
@@ -175,10 +174,9 @@ namespace DG.Tweening
             t.Goto(0);
             t.playing = true;
         }
-        public static void Kill(this Tween t, bool complete = false)
+        public static void Kill(this Tween t)
         {
             if (t.killed) return;
-            if (complete) t.Goto(t.duration * t.TotalLoops);
             t.killed = true;
             DOTween.Remove(t);
         }
@@ -250,7 +248,7 @@ namespace DG.Tweening
             });
         }
         // Types the text out one character after another.
-        public static Tweener DOText(this Text target, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
+        public static Tweener DOText(this Text target, string endValue, float duration, bool richTextEnabled = true)
         {
             Tweener t = new Tweener(target, duration, () => e => target.text = endValue.Substring(0, (int)Math.Round(endValue.Length * e)));
             t.ease = Ease.Linear;

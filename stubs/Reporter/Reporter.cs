@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class Reporter : MonoBehaviour
 {
-    public readonly List<string> logs = new List<string>();
+    readonly List<string> logs = new List<string>();
     int shown;
 
     void OnEnable()

@@ -120,7 +120,6 @@ namespace UnityEngine
         public Collision(Collider collider) { this.collider = collider; }
         public Collider collider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit
@@ -133,8 +132,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
-
         static IEnumerable<Collider> Colliders(int layerMask)
         {
             foreach (Component c in Host.LiveComponents())
@@ -161,7 +158,7 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             List<Collider> list = new List<Collider>();
-            foreach (Collider col in Colliders(DefaultRaycastLayers)) if (col.Overlaps(position, radius)) list.Add(col);
+            foreach (Collider col in Colliders(~0)) if (col.Overlaps(position, radius)) list.Add(col);
             return list.ToArray();
         }
     }
@@ -215,12 +212,10 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material;
     }
     public class MeshRenderer : Renderer { }

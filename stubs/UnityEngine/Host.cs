@@ -47,7 +47,7 @@ namespace UnityEngine
         public static void LoadScene(int buildIndex) { DoLoad(buildIndex); }
 
         /// <summary>Builds objects as a scene holds them: Awake and OnEnable run once all exist.</summary>
-        public static void Build(Action build)
+        static void Build(Action build)
         {
             deferDepth++;
             try { build(); }
@@ -100,7 +100,7 @@ namespace UnityEngine
                 if (c.destroyed) continue;
                 if (c is MonoBehaviour mb)
                 {
-                    if (mb.enableCalled && mb.started) Call(mb, "Update", null, false);
+                    if (mb.enableCalled && mb.started) Call(mb, "Update", null);
                 }
                 else if ((!(c is Behaviour b) || b.enabledFlag) && c.gameObject.activeInHierarchy) c.EngineUpdate(deltaTime);
             }
@@ -109,7 +109,7 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToArray()) Resume(co);
             coroutines.RemoveAll(co => co.done);
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed && mb.enableCalled) Call(mb, "OnGUI", null, false);
+                if (c is MonoBehaviour mb && !mb.destroyed && mb.enableCalled) Call(mb, "OnGUI", null);
             EndOfFrame();
         }
 
@@ -118,13 +118,13 @@ namespace UnityEngine
         {
             PointerDown(go);
             PointerUp(go);
-            Send<IPointerClickHandler>(go, (h, e) => h.OnPointerClick(e), new PointerEventData(null));
+            Send<IPointerClickHandler>(go, (h, e) => h.OnPointerClick(e), new PointerEventData());
         }
-        public static void PointerDown(GameObject go) { Send<IPointerDownHandler>(go, (h, e) => h.OnPointerDown(e), new PointerEventData(null)); }
-        public static void PointerUp(GameObject go) { Send<IPointerUpHandler>(go, (h, e) => h.OnPointerUp(e), new PointerEventData(null)); }
+        public static void PointerDown(GameObject go) { Send<IPointerDownHandler>(go, (h, e) => h.OnPointerDown(e), new PointerEventData()); }
+        public static void PointerUp(GameObject go) { Send<IPointerUpHandler>(go, (h, e) => h.OnPointerUp(e), new PointerEventData()); }
         public static void Drag(GameObject go, Vector2 screenPosition, Camera camera)
         {
-            PointerEventData data = new PointerEventData(null) { position = screenPosition, enterEventCamera = camera };
+            PointerEventData data = new PointerEventData() { position = screenPosition, enterEventCamera = camera };
             Send<IDragHandler>(go, (h, e) => h.OnDrag(e), data);
         }
         static void Send<T>(GameObject go, Action<T, PointerEventData> call, PointerEventData data)
@@ -195,12 +195,12 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
-                Call(b, "Awake", null, false);
+                Call(b, "Awake", null);
             }
             if (b.enabledFlag && !b.enableCalled && !b.destroyed && b.gameObject.activeInHierarchy)
             {
                 b.enableCalled = true;
-                Call(b, "OnEnable", null, false);
+                Call(b, "OnEnable", null);
             }
         }
 
@@ -227,7 +227,7 @@ namespace UnityEngine
                 if (c is Behaviour b && b.enableCalled)
                 {
                     b.enableCalled = false;
-                    Call(b, "OnDisable", null, false);
+                    Call(b, "OnDisable", null);
                 }
                 if (c is MonoBehaviour mb) StopCoroutines(mb);
             }
@@ -252,8 +252,8 @@ namespace UnityEngine
             }
             else if (obj is Component c && !(c is Transform))
             {
-                if (c is Behaviour b && b.enableCalled) { b.enableCalled = false; Call(b, "OnDisable", null, false); }
-                if (c is Behaviour ab && ab.awoken) Call(ab, "OnDestroy", null, false);
+                if (c is Behaviour b && b.enableCalled) { b.enableCalled = false; Call(b, "OnDisable", null); }
+                if (c is Behaviour ab && ab.awoken) Call(ab, "OnDestroy", null);
                 if (c is MonoBehaviour mb) StopCoroutines(mb);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
@@ -265,7 +265,7 @@ namespace UnityEngine
         static void DestroyTree(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
-                if (c is Behaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy", null, false);
+                if (c is Behaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy", null);
             foreach (Component c in go.components)
             {
                 c.destroyed = true;
@@ -323,14 +323,14 @@ namespace UnityEngine
                     {
                         mb.started = true;
                         any = true;
-                        Call(mb, "Start", null, false);
+                        Call(mb, "Start", null);
                     }
             }
         }
 
         // ---- messages ----
 
-        internal static bool Call(Behaviour target, string name, object arg, bool hasArg)
+        internal static bool Call(Behaviour target, string name, object arg)
         {
             if (!(target is MonoBehaviour)) return false;
             MethodInfo m = FindMethod(target.GetType(), name);
@@ -428,7 +428,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
         {
-            invokes.Add(new KeyValuePair<double, Action>(time + delay, () => { if (!owner.destroyed) Call(owner, name, null, false); }));
+            invokes.Add(new KeyValuePair<double, Action>(time + delay, () => { if (!owner.destroyed) Call(owner, name, null); }));
         }
 
         // ---- Instantiate ----
@@ -436,7 +436,6 @@ namespace UnityEngine
         internal static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null) return (T)CloneAsset(original);
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             deferDepth++;
@@ -458,12 +457,6 @@ namespace UnityEngine
                 return (T)map[original];
             }
             finally { EndDefer(); }
-        }
-
-        static Object CloneAsset(Object original)
-        {
-            MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-            return (Object)clone.Invoke(original, null);
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -489,7 +482,7 @@ namespace UnityEngine
             return go;
         }
 
-        // Unity copies the serialized fields: public or [SerializeField], not delegates; private
+        // Unity copies the serialized fields: public ones, not delegates; private
         // fields keep their initial values. The engine's own components copy all their state.
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
@@ -499,7 +492,7 @@ namespace UnityEngine
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     bool own = t.Assembly == typeof(Host).Assembly;
-                    if (!engine && !own && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engine && !own && !f.IsPublic) continue;
                     object value;
                     if (Map(f.GetValue(src), f.FieldType, map, out value)) f.SetValue(dst, value);
                 }

@@ -7,9 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum Space { World, Self }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
     public class Object
@@ -41,7 +39,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return Host.Clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Host.Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return Host.Clone(original, parent, worldPositionStays, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Host.Clone(original, null, true, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return Host.Clone(original, parent, true, position, rotation); }
     }
@@ -122,31 +119,19 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !c.destroyed) received |= Host.Call(mb, methodName, value, true);
-            if (!received && options == SendMessageOptions.RequireReceiver)
+                if (c is MonoBehaviour mb && !c.destroyed) received |= Host.Call(mb, methodName, value);
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        // Find, like Unity's, looks at active objects only; a path with '/' starts from a root.
+        // Find, like Unity's, looks at active objects only.
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject go in Host.LiveObjects())
-                    if (go.transform.parent == null && go.name == parts[0] && go.activeInHierarchy)
-                    {
-                        Transform t = go.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
-            }
             foreach (GameObject go in Host.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
@@ -166,13 +151,10 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return owner.GetComponent(t); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
         // Engine components that move by themselves (agents, particles) step here each frame.
         internal virtual void EngineUpdate(float deltaTime) { }
     }
@@ -188,8 +170,8 @@ namespace UnityEngine
             {
                 if (enabledFlag == value) return;
                 enabledFlag = value;
-                if (!value && enableCalled) { enableCalled = false; Host.Call(this, "OnDisable", null, false); }
-                else if (value && awoken && !destroyed && gameObject.activeInHierarchy) { enableCalled = true; Host.Call(this, "OnEnable", null, false); }
+                if (!value && enableCalled) { enableCalled = false; Host.Call(this, "OnDisable", null); }
+                else if (value && awoken && !destroyed && gameObject.activeInHierarchy) { enableCalled = true; Host.Call(this, "OnEnable", null); }
             }
         }
     }
@@ -197,7 +179,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { Host.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
         public static void print(object message) { Debug.Log(message); }
@@ -271,9 +252,8 @@ namespace UnityEngine
 
         public Transform Find(string n)
         {
-            string[] parts = n.Split(new[] { '/' }, 2);
             foreach (Transform c in children)
-                if (c.name == parts[0]) return parts.Length == 1 ? c : c.Find(parts[1]);
+                if (c.name == n) return c;
             return null;
         }
 
@@ -305,7 +285,6 @@ namespace UnityEngine
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);

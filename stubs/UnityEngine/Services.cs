@@ -14,7 +14,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Host.deltaTime; } }
-        public static float time { get { return (float)Host.time; } }
         public static float realtimeSinceStartup { get { return (float)Host.realTime; } }
         public static float timeScale { get { return Host.timeScale; } set { Host.timeScale = value; } }
     }
@@ -226,8 +225,6 @@ namespace UnityEngine
         }
         public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return (T)Wrap(Invoke(methodName, args), typeof(T)); }
-        public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
-        public T Call<T>(string methodName, params object[] args) { return (T)Wrap(Invoke(methodName, args), typeof(T)); }
         public T GetStatic<T>(string fieldName)
         {
             object side = Side();
@@ -268,8 +265,7 @@ namespace UnityEngine
     /// <summary>A C# object that Java calls back; Invoke calls its method of that name.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterfaceName;
-        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
         public virtual object Invoke(string methodName, object[] args)
         {
             MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -284,7 +280,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get { return "Scene" + buildIndex; } }
     }
 
     public static class SceneManager

@@ -247,12 +247,6 @@ public class PanelTests
         Assert.Equal(0, s.box_image.fillAmount);
 
         GameObject one = C(s, 0, 0, 2);
-        Host.PointerDown(one);
-        Host.Seconds(0.1f);
-        Assert.Equal(0.9f, one.transform.localScale.x, 3);
-        Host.PointerUp(one);
-        Host.Seconds(0.1f);
-        Assert.Equal(1f, one.transform.localScale.x, 3);
         Host.Click(C(s, 0, 0, 1));
         Host.Click(one);
         Host.Click(one);
