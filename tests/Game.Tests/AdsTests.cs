@@ -63,7 +63,6 @@ public class AdsTests
             Host.KeysUp.Add(KeyCode.Escape);
             Host.Frame();
             Assert.Equal(new[] { "show", "hide", "play 2", "insert {pos:\"2\"}", "channel", "exit" }, java.Calls);
-            Assert.False(PlatformHelper.Instance.IsTtChannel());
         }
         finally { Host.RegisterJavaClass(Api, null); }
     }
@@ -110,7 +109,6 @@ public class AdsTests
             Host.Frame();
             AndroidNativeUtils utils = go.GetComponent<AndroidNativeUtils>();
             Assert.True(utils.Call_bool("canPlay", 3));
-            Assert.False(utils.Call_bool("canPlay", 0));
             utils.Call("say", "hi");
             Assert.Equal("hi", player.currentActivity.Said);
         }

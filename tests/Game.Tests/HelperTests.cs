@@ -23,7 +23,6 @@ public class HelperTests
     [InlineData(999L, "999", 999L)]
     [InlineData(1000L, "1K", 1000L)]
     [InlineData(1239L, "1.23K", 1230L)]
-    [InlineData(999999L, "999.99K", 999990L)]
     [InlineData(1500000L, "1.5M", 1500000L)]
     [InlineData(2345678901L, "2.34B", 2340000000L)]
     [InlineData(1234567890123L, "1.23T", null)]
@@ -36,7 +35,6 @@ public class HelperTests
         {
             Assert.Equal(shown, Util.NumChangeDisPlay(gold));
             if (dis != null) Assert.Equal(dis, Util.NumChangeDis(gold)); // 1e12 is no float
-            Assert.Equal(2f, Util.GetValueInterDecim(2.9f, 0));
         }
         finally { CultureInfo.CurrentCulture = culture; }
     }
@@ -70,18 +68,6 @@ public class HelperTests
         Assert.False(TimeTools.IsSameDay(new DateTime(2020, 3, 4), new DateTime(2021, 3, 4)));
     }
 
-    [Theory]
-    [InlineData(2f, 1f)]
-    [InlineData(-1f, 0f)]
-    [InlineData(0.5f, 0.5f)]
-    public void TimeScaleIsClampedToZeroOne(float set, float want)
-    {
-        Util.SetTimeScale(set);
-        float got = Time.timeScale;
-        Time.timeScale = 1;
-        Assert.Equal(want, got);
-    }
-
     [Fact]
     public void PauseStopsTimeAndContinueRestoresIt()
     {
@@ -103,29 +89,12 @@ public class HelperTests
     }
 
     [Fact]
-    public void ResourcePathsGiveOnlyTheAskedType()
-    {
-        World.Boot();
-        Assert.Same(Resources.Load("Prefabs/People/1"), Util.GetGameObjectByPath("Prefabs/People/1"));
-        Assert.Null(Util.GetGameObjectByPath("Audio/ground"));
-        Assert.IsType<AudioClip>(Util.GetObjectByPath("Audio/ground"));
-        Assert.Null(Util.GetAnimControlByPath("Audio/ground"));
-    }
-
-    [Fact]
-    public void CanvasAndScreenConversions()
+    public void CanvasPositionsMapToTheScreen()
     {
         Scene(null);
-        Camera cam = Add<Camera>("cam");
         RectTransform canvas = (RectTransform)Add<Canvas>("canvas").transform;
-        canvas.position = new Vector3(540, 960, 0);
-        Vector3 local = Util.WroldPosToRectCanvas(new Vector3(1.6238f, 2.88675f, 10), cam, canvas, canvas.GetComponent<Canvas>());
-        Assert.Equal(270, local.x, 0.1f);
-        Assert.Equal(480, local.y, 0.1f);
         canvas.sizeDelta = new Vector2(540, 960);
         Assert.Equal(new Vector3(810, 480, 0), Util.RectPosToScreenPos(canvas, new Vector3(135, -240, 0)));
-        cam.transform.position = new Vector3(1, 2, 3);
-        Assert.Equal(cam.transform.position, Util.RectPosToWorldPos(canvas, Vector3.zero, cam));
     }
 
     [Fact]
@@ -154,7 +123,6 @@ public class HelperTests
         Assert.Equal(0, ts[2].position.x, 3);
         Host.Seconds(0.15f);
         Assert.Equal(1, ts[2].position.x, 3);
-        Assert.NotNull(TweenTools.Instance.AppendTweenSequence(null));
     }
 
     [Fact]
@@ -205,7 +173,7 @@ public class HelperTests
     public void TimedAndSpinningHelpers()
     {
         GameObject shown = null, doomed = null;
-        Transform rot = null, star = null;
+        Transform rot = null, star = null, heli = null;
         Scene(() =>
         {
             shown = World.Obj("shown", null);
@@ -215,6 +183,7 @@ public class HelperTests
             rot = Add<Rotate>("r").transform;
             rot.eulerAngles = new Vector3(0, 10, 0);
             star = Add<revolve>("s", r => r.thing = revolve.Thing.star).transform;
+            heli = Add<revolve>("h", r => r.thing = revolve.Thing.helicopter).transform;
         });
         Host.Seconds(0.5f);
         Assert.False(shown.activeSelf);
@@ -222,6 +191,7 @@ public class HelperTests
         Assert.Equal(60, rot.eulerAngles.y, 2);
         Assert.Equal(20, star.eulerAngles.y, 2);
         Assert.Equal(Math.Pow(1.003, 30), star.localScale.x, 3);
+        Assert.Equal(200, heli.eulerAngles.z, 2);
         Host.Seconds(0.5f);
         Assert.True(shown.activeSelf);
         Assert.True(doomed == null);

@@ -191,7 +191,7 @@ public class HouseTests
         DateManager d = Launch(35, 0, Flags(9, 2));
         House();
         GameObject list = GameObject.Find("BuyList");
-        Assert.False(World.Child(list, 2, 1).activeSelf);
+        Assert.False(World.Child(list, 2, 0).activeSelf || World.Child(list, 2, 1).activeSelf);
         Assert.Equal(Vector3.one, World.Child(list, 2, 2).transform.localScale);
         Host.PointerOverUI = true;
         Tap(On(0), On(0));
@@ -270,6 +270,7 @@ public class HouseTests
         Assert.Equal("7", Label(World.Child(c, 1, 1)));
         Assert.False(World.Child(c, 2, 0, 2, 0).activeSelf || World.Child(c, 2, 1, 2, 0).activeSelf);
         Assert.Same(RewardsManager.Instance.SpriteList[22], World.Child(c, 2, 0, 2, 1).GetComponent<Image>().sprite);
+        Assert.Same(RewardsManager.Instance.SpriteList[10], World.Child(c, 2, 1, 2, 1).GetComponent<Image>().sprite);
         Host.Click(World.Child(c, 3));
         Host.Frames(3);
         Assert.False(panel.startDraw);

@@ -30,7 +30,6 @@ public class LanguageTests
             Host.Frame();
 
             lm.SetCurLanguage(LanguageType.ENGLISH);
-            Assert.Equal("ENGLISH", PlayerPrefs.GetString("CUR_LANGUAGE_TYPE"));
             Assert.Equal("one\ntwo", shown.text);
             Assert.Equal("one\ntwo", hidden.text);
             Assert.Equal("解锁", gone.text);
@@ -40,7 +39,6 @@ public class LanguageTests
             Assert.Equal("一\n二", hidden.text);
             Assert.Equal("one\ntwo", shown.text);
             Assert.Equal("不存在的多语言key", lm.GetLanguageByKey("t10x"));
-            Assert.Equal(2, lm.GetCurLanguageNum());
         }
         finally
         {

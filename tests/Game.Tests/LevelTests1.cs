@@ -123,6 +123,7 @@ public class LevelTests1
         {
             Host.Seconds(1.2f);
             Assert.True(dialog.gameObject.activeSelf);
+            Assert.Equal(dialog.a.ToString(), Kid(dialog, 2).GetComponent<Text>().text);
             Order(dialog.b + 1, dialog.a);
             Animator man = mp.transform.GetChild(3 - k).GetComponent<Animator>();
             Assert.True(man.GetBool("nod"));
@@ -411,6 +412,8 @@ public class LevelTests1
     {
         Cars(2);
         Transform right = car.transform.GetChild(0).GetChild(1);
+        Board(() => true);
+        Assert.Equal(3, Release().CarVehicles);
         Board(() => list.carPeople == 2);
         Assert.Equal(-0.05f, right.localPosition.x, 3);
         Level04_Panel panel = Release();

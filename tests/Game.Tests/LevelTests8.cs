@@ -138,6 +138,8 @@ public class LevelTests8
         Assert.True(cam.transform.position.y > 0.5f);
 
         cam.SendMessage("OnTriggerEnter", Col("goal"));
+        Host.Seconds(4.5f);
+        Assert.False(Open(UIType.Success_Panel));
         float pitch = cam.transform.forward.y;
         Host.PointerDown(World.Child(p.gameObject, 3));
         Host.Seconds(1.6f);
@@ -203,7 +205,10 @@ public class LevelTests8
         g.SendMessage("OnMouseDrag");
         Host.Frame();
         g.SendMessage("OnTriggerEnter", foams[0].GetComponent<Collider>());
-        foreach (GameObject f in foams) g.SendMessage("OnTriggerEnter", f.GetComponent<Collider>());
+        foreach (GameObject f in foams.Take(23)) g.SendMessage("OnTriggerEnter", f.GetComponent<Collider>());
+        Host.Frame();
+        Assert.True(g.galss.activeSelf);
+        g.SendMessage("OnTriggerEnter", foams[23].GetComponent<Collider>());
         Assert.Equal(24, g.a);
         g.SendMessage("OnMouseUp");
         Host.Frame();

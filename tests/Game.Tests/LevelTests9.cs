@@ -113,6 +113,7 @@ public class LevelTests9
         Host.Seconds(0.8f);
         Assert.True(first.isOpen);
         Assert.Equal(1, fingers.index);
+        Assert.False(Kid(cases, 6).activeSelf);
         for (int i = 2; i < 6; i++) Msg(cases.transform.GetChild(i), "OnMouseDown");
         Host.Seconds(0.8f);
         Assert.Equal(new Vector3(-0.5f, 1.1f, 1.13f), cases.transform.GetChild(5).localPosition);
@@ -125,6 +126,7 @@ public class LevelTests9
         Msg(second, "OnMouseDrag");
         Host.Seconds(0.8f);
         Assert.Equal(4, fingers.index);
+        Assert.True(Kid(cases, 6).activeSelf);
 
         // Cases 0 and 1 go to point 0; the second finds it taken and goes back, then takes point 1.
         int[] to = { 0, 0, 1, 2 }, box = { 6, 7, 7, 8 };
@@ -401,6 +403,13 @@ public class LevelTests9
             taken[s] = true;
             socket target = board.GetChild(s).GetComponent<socket>();
             Assert.False(GameManager.Instance.success);
+            if (k == 0)
+            {
+                socket wrong = Array.Find(board.GetComponentsInChildren<socket>(), x => x._color != p._color);
+                Msg(wrong, "OnTriggerStay", p.GetComponent<Collider>());
+                Assert.Equal(0, socketManager.instance.index);
+                Msg(wrong, "OnTriggerExit", p.GetComponent<Collider>());
+            }
             for (int again = k == 0 ? 2 : 1; again > 0; again--)
             {
                 Msg(p, "OnMouseDrag");

@@ -202,11 +202,11 @@ public class PanelTests
         Assert.Equal(8, PlayerPrefs.GetInt("level"));
         Assert.Equal(8, Scene);
 
-        Setup(level: 8);
+        Setup(keys: 1, level: 8);
         PlayerPrefs.SetInt("FlyKey", 0);
         g = Create<GroundPanel>(UIType.GroundPanel);
         Assert.False(g.flyKey.activeSelf);
-        Assert.Equal("000", Lit(g));
+        Assert.Equal("100", Lit(g));
         Host.Click(g.reset);
         Host.Click(g.reset_button);
         Host.Frame();
@@ -251,6 +251,7 @@ public class PanelTests
         Host.Click(one);
         Host.Click(one);
         Assert.Equal(150, D.money_amount);
+        Assert.Equal(0f, PlayerPrefs.GetFloat("TreasureBox"));
         Assert.Equal(5, PlayerPrefs.GetInt("level"));
         Host.Seconds(0.3f);
         Assert.InRange(int.Parse(s.money.text), 51, 149);
@@ -355,7 +356,7 @@ public class PanelTests
             Host.Click(b.gameObject);
             Assert.False(C(keys.transform, D.key_light_amount).activeSelf);
             if (b.a > 0) coins += b.b;
-            else Assert.True(D.carIndex[Car(C(b, 0, 0))] && ++cars > 0);
+            else { Assert.True(D.carIndex[Car(C(b, 0, 0))]); cars++; }
         }
         Host.Frames(60);
         Assert.True(cars > 0 && coins > 0);
@@ -367,5 +368,13 @@ public class PanelTests
         Assert.Equal(coins.ToString(), s.money.text);
         Assert.True(d == null);
         Assert.Equal(0, PlayerPrefs.GetInt("LightKey"));
+
+        World.Scene(4);
+        UnityEngine.Random.InitState(1);
+        D.key_light_amount = 1;
+        d = Create<DrawPrizePanel>(UIType.DrawPrizePanel);
+        Assert.True(C(d, 4).activeSelf);
+        AdClick(C(d, 7, 4));
+        Assert.Equal(coins + 500, D.money_amount);
     }
 }

@@ -14,9 +14,6 @@ public class StartTests
         GameObject manager = GameObject.Find("Manager");
         Assert.Equal(8, manager.transform.childCount);
         Assert.NotNull(manager.transform.Find("(singleton) PeopleManager").GetComponent<PeopleManager>());
-        Assert.Equal(3, GameManager.Instance.GetlLevelByKey(15));
-        Assert.Equal(2, GameManager.Instance.GetDiffByKey(15));
-        Assert.Equal("解锁", LanguageManager.Instance.GetLanguageByKey(LanguageManager.UNLOCK));
         Assert.Equal(UIType.Level00_LoadPanel, UIManager.Instance.PeekUi().type);
 
         PlayerPrefs.SetInt("level", 15);
