@@ -27,6 +27,7 @@ public class BuyList : MonoBehaviour {
     private void Update() {
         if (Input.touchCount == 1) {
             if (Input.GetTouch(0).phase == TouchPhase.Began) {
+                hit = new RaycastHit();
 
                 // Touches that start over UI are ignored.
                 if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) {
@@ -43,9 +44,9 @@ public class BuyList : MonoBehaviour {
             }
             if (Input.GetTouch(0).phase == TouchPhase.Ended) {
                 touchPosition02 = Input.GetTouch(0).position;
-                // A tap is a touch that ends within 0.1 pixels of where it started. hit holds the
-                // last raycast that succeeded at touch start, and its object must carry Buy.
-                if (Vector3.Distance(touchPosition01, touchPosition02) < 0.1f) {
+                // A tap is a touch that ends within 0.1 pixels of where it started. hit holds this
+                // touch's raycast, and its object must carry Buy.
+                if (Vector3.Distance(touchPosition01, touchPosition02) < 0.1f && hit.transform != null) {
                     hit.transform.GetComponent<Buy>().TouchThis();
                 }
 

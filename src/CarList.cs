@@ -11,7 +11,8 @@ public class CarList : MonoBehaviour {
             if (Singleton<DateManager>.Instance.carIndex[i]) {
                 // Car.Start reads isUnLock, and it runs after this method returns, so the flag set
                 // here is seen in time.
-                transform.GetChild(i).gameObject.AddComponent<Car>();
+                if (transform.GetChild(i).GetComponent<Car>() == null)
+                    transform.GetChild(i).gameObject.AddComponent<Car>();
                 transform.GetChild(i).GetComponent<Car>().isUnLock = true;
             }
         }

@@ -106,10 +106,10 @@ public class Collection_Panel : UIBase
     }
     public void ClickUnLock(GameObject obj)
     {
-        if (!startDraw)
+        if (!startDraw && System.Array.IndexOf(DateManager.Instance.storeIndex, false, isTurn ? 12 : 0, 12) >= 0)
         {
-            // The draw starts only from the rewarded-ad callback, and only while no draw is
-            // running.
+            // The draw starts only from the rewarded-ad callback, only while no draw is running
+            // and the page shown has a slot to win.
             PlatformHelper.GetSdk().PlatformCallBack("REWARD", RandomReward, null, -5);
         }
         AudioManager.Instance.PlayMusic(AudioManager.ClipType.queren);
@@ -144,8 +144,7 @@ public class Collection_Panel : UIBase
             // 0.
             i = (i == 11) ? -1 : i;
 
-            // Skips slots already unlocked. If all 12 on the page are unlocked, this loop never
-            // ends.
+            // Skips slots already unlocked; ClickUnLock keeps a full page from drawing.
             while (DateManager.Instance.storeIndex[i + 1 + _index * 12])
             {
                 i = i == 10 ? -1 : i + 1;

@@ -71,9 +71,8 @@ public class Level05_Panel : UIBase
         if(click_engine)
         {
             
-            // The (int) cast drops fractions, so at frame rates above 100 fps the increment is 0
-            // and speed never rises.
-            move_speed += (int)(100*Time.deltaTime);
+            // Rises 100 per second while the button is held.
+            move_speed += 100*Time.deltaTime;
             // Example: move_speed 250 gives camera speed 25; capped at 500 it gives 50.
             target_camera.speed=(int)(move_speed / 10);
             // Reaching 500 clears click_engine, so acceleration stops for good even while the
@@ -83,7 +82,7 @@ public class Level05_Panel : UIBase
                 click_engine = false;
                 move_speed = 500;
             }
-            speed.text = move_speed + "km/h";
+            speed.text = (int)move_speed + "km/h";
         }
 
         if(click_frame && can_frame)
@@ -122,6 +121,7 @@ public class Level05_Panel : UIBase
     public void ClickUpEngine(GameObject obj)
     {
         engine.GetComponent<Image>().sprite = sprite_list[0];
+        click_engine = false;
     }
 
     public void ClickDownFrame(GameObject obj)

@@ -111,6 +111,7 @@ public class Level10_Panel : UIBase
     public void ClickUpEngine(GameObject obj)
     {
         engine.GetComponent<Image>().sprite = sprite_list[0];
+        click_engine = false;
     }
 
     public void ClickDownFrame(GameObject obj)

@@ -74,11 +74,16 @@ public class LineSet : MonoBehaviour
                 
                 if(Input.GetTouch(0).phase== TouchPhase.Ended)
                 {
-                        // A line with fewer than ten ground points does not count; that colour
-                        // stays active so it can be drawn again.
+                        // A line with fewer than ten ground points does not count: its points and
+                        // line are dropped, and that colour stays active so it can be drawn again.
                         if ( (lineTime == 0 && posBlue.Count >= 10)|| (lineTime == 1 && posYellow.Count >= 10))
                     {
                         lineTime++;
+                    }
+                    else
+                    {
+                        (lineTime == 0 ? posBlue : posYellow).Clear();
+                        Destroy(clone);
                     }
                     
                     index = 0;

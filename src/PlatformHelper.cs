@@ -30,25 +30,26 @@ public class PlatformHelper : Singleton<PlatformHelper>
     }
     void HandlerLogic()
     {
-        // Handlers queued by SDK callbacks run here on the main thread. If one throws, the rest of
-        // that batch is skipped and the whole list is still cleared.
+        // Handlers queued by SDK callbacks run here on the main thread. One that throws is logged
+        // and the rest still run; handlers queued meanwhile wait for the next frame.
         int _count = curSdkHandlers.Count;
         if (_count > 0)
         {
             Action _action;
-            try
+            for (int i = 0; i < _count; i++)
             {
-                for (int i = 0; i < _count; i++)
+                _action = curSdkHandlers[i];
+                try
                 {
-                    _action = curSdkHandlers[i];
                     if (_action != null)
                         _action.Invoke();
                 }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
-            catch (Exception)
-            {
-            }
-            curSdkHandlers.Clear();
+            curSdkHandlers.RemoveRange(0, _count);
         }
     }
 

@@ -46,7 +46,11 @@ class MainPool : MonoBehaviour
 
     public static void AddItem(MainPoolItem item)
     {
-        map.Add(item);
+        // Called from the plugin's Java thread while Update drains the list on the main thread.
+        lock (map)
+        {
+            map.Add(item);
+        }
     }
 
     public static void TryInit()
@@ -83,8 +87,12 @@ class MainPool : MonoBehaviour
         // in the same frame.
         while (map.Count > 0)
         {
-            MainPoolItem item = map[0];
-            map.RemoveAt(0);
+            MainPoolItem item;
+            lock (map)
+            {
+                item = map[0];
+                map.RemoveAt(0);
+            }
             item.callback(item.result);
         }
     }

@@ -16,7 +16,7 @@ public class SdkManager
 {
 
     
-    public RegularData regularData;
+    public RegularData regularData = new RegularData();
 	#region 广告能力类型
 
 	public const string REWARD = "REWARD";//激励
@@ -98,14 +98,14 @@ public class SdkManager
 		string url = $"https://sapi.gamecontrol.example/union/game/getcontrol?gameid={GetCurHttpGameId()}&gchannelid={GetCurHttpChannelId()}&version=1.0.0";
 		WWW www = new WWW(url);
 		yield return www;
-		// regularData stays null after a network error, and the catch below doesn't cover
-		// JsonMapper.ToObject. Only a bad data/info shape falls back to defaults.
+		// regularData keeps its defaults after a network error, and falls back to them when the
+		// body or its data/info shape can't be read.
 		if (www.error == null)
 		{
 			string retString = www.text;
-			JsonData ob = JsonMapper.ToObject(retString);
             try
             {
+                JsonData ob = JsonMapper.ToObject(retString);
                 string jsonString = ob["data"]["info"].ToJson();
                 regularData = JsonMapper.ToObject<RegularData>(jsonString);
 

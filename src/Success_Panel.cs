@@ -86,6 +86,8 @@ public class Success_Panel : UIBase
     /// </summary>
     public void OpenBox(GameObject obj)
     {
+        // With every car unlocked there is nothing to draw, and the box stays closed.
+        if (System.Array.IndexOf(DateManager.Instance.carIndex, false) < 0) return;
         // Random.Range with ints excludes the upper bound, so the draw is 0 to 23. It redraws
         // while StoreList maps the draw to a car that is already unlocked. The chosen index is
         // kept for HasUnclok.
@@ -101,7 +103,7 @@ public class Success_Panel : UIBase
     //1倍奖励
     public void OneMoney(GameObject obj)
     {
-        // The flag is never cleared here, so only the first tap starts the 1x payout.
+        // The flag is never cleared, so only the first payout of any button is made.
         if (isClick) return;
         isClick = true;
         AudioManager.Instance.PlayMusic(AudioManager.ClipType.queren);
@@ -115,6 +117,8 @@ public class Success_Panel : UIBase
         AudioManager.Instance.PlayMusic(AudioManager.ClipType.queren);
         PlatformHelper.GetSdk().ShareRecord(() =>
         {
+            if (isClick) return;
+            isClick = true;
             StartCoroutine(GetMoney(200));
         }, null, null);
     }
@@ -128,13 +132,14 @@ public class Success_Panel : UIBase
     }
     /// <summary>
     /// The playad event is sent for every ad result. The 3x reward and success event only follow a
-    /// true result.
+    /// true result while no other payout has started.
     /// </summary>
     private void ThreeCallBack(bool res)
     {
         PlatformHelper.GetSdk().SendEvent("end_3times_playad", "", "");
-        if (res)
+        if (res && !isClick)
         {
+            isClick = true;
             StartCoroutine(GetMoney(300));
             PlatformHelper.GetSdk().SendEvent("end_3times_successad", "", "");
         }

@@ -54,7 +54,7 @@ public class TypeWriterEffectOld : MonoBehaviour
             {
                 timer = 0;
                 currentPos++;
-                myText.text = words.Substring(0, currentPos);
+                myText.text = words.Substring(0, System.Math.Min(currentPos, words.Length));
                 if (currentPos >= words.Length)
                 {
                     OnFinish();

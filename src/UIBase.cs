@@ -24,7 +24,7 @@ public class UIBase : MonoBehaviour {
 
     /// <summary>
     /// OnEnable runs on every reactivation, so a Hide panel shown again by ReActive replays its
-    /// open animation.
+    /// open animation; ReActive runs it for a MoveOut panel too.
     /// </summary>
     private void OnEnable() {
         if (foreMask) {
@@ -113,6 +113,7 @@ public class UIBase : MonoBehaviour {
                 break;
             case CloseType.MoveOut:
                 this.transform.localPosition = Vector3.zero;
+                OnEnable();
                 success = true;
                 break;
         }

@@ -69,8 +69,9 @@ public class Util {
         Time.timeScale = timeScale;
     }
 
+    // One generator for all calls, so calls within the same moment still differ.
+    static System.Random random = new System.Random();
     public static int RandomNum(int min, int max) {
-        System.Random random = new System.Random();
         // The upper bound of Next is exclusive, so max + 1 makes max reachable: RandomNum(1, 3)
         // yields 1, 2 or 3.
         return random.Next(min, max + 1);

@@ -85,10 +85,7 @@ public class box_2 : MonoBehaviour {
             return;
         }
         cabinPoint point = other.GetComponent<cabinPoint>();
-        // Leaving a point while released sends the box back to its start.
-        if (!isClock)
-        {
-            go_position = start_position;
-        }
+        // Leaving a point sends the box back to its start, whether dragged or released.
+        go_position = start_position;
     }
 }

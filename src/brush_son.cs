@@ -26,6 +26,8 @@ public class brush_son : MonoBehaviour
         Vector3 scale = other.transform.localScale;
         other.transform.DOScale(scale * 1.1f, 0.1f);
         yield return new WaitForSeconds(0.1f);
+        // A second contact within the 0.1 s finds the foam already hidden and counts nothing.
+        if (!other.gameObject.activeSelf) yield break;
         other.gameObject.SetActive(false);
         _brush.a--;
     }

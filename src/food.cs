@@ -85,17 +85,18 @@ public class food : MonoBehaviour  {
             return;
         }
         waitPosition[1] =waitPosition[0];
+        isCollide = false;
 
     }
 
 
     public void OnTriggerExit(Collider other)
     {
-        // Only an item that is on the plate and being dragged can leave it, and not while the
-        // plate itself is being dragged.
-        if (other.tag != "LevelModel"|| !isClock|| !isPut)
+        // Only a dragged item can leave the plate, and one that is on it not while the plate
+        // itself is being dragged.
+        if (other.tag != "LevelModel"|| !isClock)
             return;
-        if (isPut&&transform.parent!=parent&&!_plate.isClock) {
+        if (!isPut || transform.parent!=parent&&!_plate.isClock) {
             isCollide = false;
             waitPosition[1] = waitPosition[0];
         }

@@ -41,6 +41,9 @@ public class level04_car : MonoBehaviour {
     void Init()
     {
         peopleList.carPeople = 0;
+        // Each trip counts its own boarders before the door may close.
+        peopleCount = 0;
+        canClose = false;
         car.position = CarPoint[0];
         car.eulerAngles = Vector3.zero;
         StartCoroutine(MoveToStart());

@@ -99,8 +99,9 @@ private Level08_Panel panel;
         Singleton<AudioManager>.Instance.PlayMusic(AudioManager.ClipType.quxiao);
         isClock = false;
    
-        // Relies on panel having been fetched in OnMouseDrag.
-        panel.DestroyThis();
+        // The panel is fetched in OnMouseDrag; without a drag there is none to close.
+        if (panel != null)
+            panel.DestroyThis();
         anim.SetBool("sit", true);
         transform.position = sitPosition;
     }

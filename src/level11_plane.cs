@@ -105,6 +105,8 @@ public class level11_plane : MonoBehaviour
             yield return null;
         }
 
+        // A crash has already failed the run and set Arrival.
+        if (Arrival) yield break;
         Arrival = true;
 
         // Once the path is used up, the plane must end within 5 units of its target point.

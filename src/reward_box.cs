@@ -33,10 +33,9 @@ public class reward_box : MonoBehaviour {
         {
             do
             {
-                // Rerolls until the car is not owned; if all 24 cars are owned this loop never
-                // ends.
+                // Rerolls until the car is not owned, unless all 24 cars are owned.
                 index = Random.Range(0, 24);
-            } while (Singleton<DateManager>.Instance.carIndex[Singleton<DateManager>.Instance.StoreList[index]] ==true);
+            } while (System.Array.IndexOf(Singleton<DateManager>.Instance.carIndex, false) >= 0 && Singleton<DateManager>.Instance.carIndex[Singleton<DateManager>.Instance.StoreList[index]] ==true);
 			
             a = Random.Range(0, 10);
             // a is 0..9: 0 means a car (1 in 10), otherwise coins b of 10..199.
@@ -99,8 +98,9 @@ public class reward_box : MonoBehaviour {
         else
         {
             PlatformHelper.GetSdk().SendEvent("ninebox_midbox_click", "", "");
-            // The prize is granted only in the callback, so it depends on the ad result.
-            PlatformHelper.GetSdk().PlatformCallBack("REWARD",BigReward,null,-4);
+            // The prize is granted only in the callback, so it depends on the ad result. A failed
+            // ad lets the big box be tapped again.
+            PlatformHelper.GetSdk().PlatformCallBack("REWARD",BigReward,(res) => hasClick = false,-4);
         }
 
         

@@ -56,10 +56,11 @@ public class scanner : MonoBehaviour
     }
     private void OnMouseUp()
     {
+        // level02_Panel is set only in OnMouseDrag, so a mouse up without a drag does nothing.
+        if (!isClock)
+            return;
         isClock = false;
         GameObject.FindGameObjectWithTag("3Dcanvas").transform.GetChild(1).gameObject.SetActive(false);
-        // level02_Panel is set only in OnMouseDrag, so a mouse up without a prior drag finds it
-        // null.
         level02_Panel.transform.GetChild(3).gameObject.SetActive(true);
         level02_Panel.transform.GetChild(4).gameObject.SetActive(true);
 

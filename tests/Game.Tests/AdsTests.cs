@@ -44,6 +44,7 @@ public class AdsTests
             SdkManager sdk = PlatformHelper.GetSdk();
             PlatformHelper.Instance.SendMessage("Start");
             Assert.Equal(new[] { "loadsuccess ", "channel" }, java.Calls);
+            Assert.Equal(3, sdk.regularData.interstOffTime);
             java.Calls.Clear();
 
             bool? won = null;
@@ -68,7 +69,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void AFailedOrMissingAdGoesToTheFailHandlerAndAThrowingHandlerIsDropped()
+    public void AFailedOrMissingAdGoesToTheFailHandlerAndAThrowingHandlerSkipsOnlyItself()
     {
         Plugin java = Register();
         SdkManager sdk = PlatformHelper.GetSdk();
@@ -89,12 +90,12 @@ public class AdsTests
         Assert.Equal("android_", sdk.GetChannel());
 
         PlatformHelper.Instance.AddHandler(() => { throw new System.Exception("handler"); });
-        PlatformHelper.Instance.AddHandler(() => got.Add("skipped"));
+        PlatformHelper.Instance.AddHandler(() => PlatformHelper.Instance.AddHandler(() => got.Add("next")));
+        PlatformHelper.Instance.AddHandler(() => got.Add("after"));
         Host.Frame();
-        PlatformHelper.Instance.AddHandler(() => got.Add("next"));
+        Assert.Equal(new[] { "fail True", "fail True", "after" }, got);
         Host.Frame();
-        Assert.Equal("next", got[2]);
-        Assert.Equal(3, got.Count);
+        Assert.Equal("next", got[3]);
     }
 
     [Fact]

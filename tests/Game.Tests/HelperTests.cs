@@ -155,6 +155,9 @@ public class HelperTests
         Time.timeScale = 1;
         Assert.Equal("abc", tw.GetComponent<Text>().text);
         Assert.True(tw.IsFinishTypeWrite());
+        tw.StartEffect("");
+        Host.Frames(2, 0.03f);
+        Assert.True(tw.IsFinishTypeWrite());
     }
 
     [Fact]

@@ -219,6 +219,9 @@ public class HouseTests
         House();
         Transform cars = GameObject.Find("CarList").transform;
         Assert.Null(cars.GetChild(1).GetComponent<Car>());
+        cars.gameObject.SetActive(false);
+        cars.gameObject.SetActive(true);
+        Assert.Single(cars.GetChild(0).GetComponents<Car>());
         Host.Frame();
         Car car = cars.GetChild(0).GetComponent<Car>();
         Vector3[] corners = GameObject.Find("movePoint").GetComponent<PointList>().moveList;
@@ -301,6 +304,9 @@ public class HouseTests
         Assert.Same(RewardsManager.Instance.SpriteList[23 - won], slot.GetChild(1).GetComponent<Image>().sprite);
         Assert.True(PlayerPrefsX.GetBoolArray("Store")[won] && PlayerPrefsX.GetBoolArray("Car")[23 - won] && d.carIndex[23 - won]);
         Assert.Contains("owncollect", sent);
+        d.storeIndex[15] = d.storeIndex[20] = true;
+        Played(() => { Host.Click(World.Child(c, 3)); Host.Frames(2); });
+        Assert.False(panel.startDraw);
 
         House_Panel house = Panel;
         Host.Click(World.Child(c, 0));

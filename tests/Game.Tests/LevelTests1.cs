@@ -260,6 +260,7 @@ public class LevelTests1
     public void PassportCheckWrongChoiceMakesThePassengerHandleAndFails()
     {
         level02_main_people mp = Passport(0);
+        scan.SendMessage("OnMouseUp");
         Inspect(mp, 3, false);
         Animator man = mp.transform.GetChild(3).GetComponent<Animator>();
         Assert.True(man.GetBool("handle") && !man.GetBool("success") && !GameManager.Instance.success);
@@ -436,6 +437,7 @@ public class LevelTests1
             Release();
             Run(12);
             Assert.Equal(3 - k, list.waitPeople);
+            Assert.Equal(k == 2, car.canClose);
         }
         Assert.True(Open(UIType.Fail_Panel) && !Open(UIType.Success_Panel));
         Assert.Empty(Host.Errors);

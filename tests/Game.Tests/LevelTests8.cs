@@ -123,7 +123,11 @@ public class LevelTests8
         Assert.False(count.gameObject.activeSelf);
 
         Host.PointerDown(engine);
+        Host.Frames(64, 1 / 128f);
         Host.PointerUp(engine);
+        Host.Frames(10, 0.1f);
+        Assert.Equal("50km/h", World.Child(p.gameObject, 5).GetComponent<Text>().text);
+        Host.PointerDown(engine);
         Host.Frames(60, 0.1f);
         Assert.Equal("500km/h", World.Child(p.gameObject, 5).GetComponent<Text>().text);
         Assert.Equal(50, cam.speed);
@@ -225,7 +229,7 @@ public class LevelTests8
         Host.Seconds(0.2f);
         Assert.True(foams[0].activeSelf);
         br.SendMessage("OnMouseDrag");
-        foreach (GameObject f in foams.Skip(1)) head.SendMessage("OnTriggerEnter", f.GetComponent<Collider>());
+        foreach (GameObject f in foams.Skip(1).Append(foams[1])) head.SendMessage("OnTriggerEnter", f.GetComponent<Collider>());
         Host.Seconds(0.2f);
         Assert.Equal(1, br.a);
         Assert.False(GameManager.Instance.success);
@@ -261,13 +265,14 @@ public class LevelTests8
         return GameObject.Find("select_food").GetComponent<select_food>().food.Select(f => f.GetComponent<food>()).ToArray();
     }
 
-    // Drags a food and releases it over the plate (onto it) or off it.
+    // Drags a food over the plate and releases it there (onto it) or after moving off it.
     static void Drop(food f, bool onPlate)
     {
         Collider plate = f._plate.GetComponent<Collider>();
         f.OnMouseDrag();
         Host.Frame();
-        if (onPlate) f.OnTriggerEnter(plate); else f.OnTriggerExit(plate);
+        f.OnTriggerEnter(plate);
+        if (!onPlate) f.OnTriggerExit(plate);
         f.OnMouseUp();
         Host.Frame();
     }
@@ -291,6 +296,9 @@ public class LevelTests8
         plate pl = foods[0]._plate;
         food fa = foods[p.a], fb = foods[p.b];
         Vector3 home = fa.transform.position;
+        Drop(fa, false);
+        Near(home, fa.transform.position);
+        Assert.False(pl.isPut[0]);
         Drop(fb, true);
         Near(pl.transform.GetChild(0).position, fb.transform.position);
         pl.SendMessage("OnMouseDrag");
@@ -309,6 +317,7 @@ public class LevelTests8
         Assert.Equal(p.a, fa.transform.GetSiblingIndex());
         Assert.False(pl.isPut[1] || pl.isFull);
         Drop(fa, true);
+        Drop(foods[(p.a + 1) % 4], true);
         Assert.Equal(new[] { p.b, p.a }, pl.count);
 
         pl.SendMessage("OnMouseDrag");
@@ -419,7 +428,7 @@ public class LevelTests8
     [Fact]
     public void SeatsRefuseATakenSeatAndUncountAPassengerWhoLeavesItsOwn()
     {
-        level08_people[] ps = Seats(out _, out seat[] seats);
+        level08_people[] ps = Seats(out int errors, out seat[] seats);
         level08_people x = ps[0];
         Vector3 home = x.transform.position;
         Move(x, seats, ps[1].a);
@@ -429,5 +438,9 @@ public class LevelTests8
         Move(x, seats, x.a);
         Assert.Equal(0, pointManager.instance.index);
         Assert.Equal(home, x.transform.position);
+        GameManager.Instance.success = true;
+        ps[1].SendMessage("OnMouseDrag");
+        ps[1].SendMessage("OnMouseUp");
+        Assert.Empty(Host.Errors.Skip(errors));
     }
 }

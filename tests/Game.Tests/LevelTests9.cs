@@ -128,6 +128,16 @@ public class LevelTests9
         Assert.Equal(4, fingers.index);
         Assert.True(Kid(cases, 6).activeSelf);
 
+        // A case dragged over a free point and off it again goes back on release.
+        Transform c0 = cases.transform.GetChild(6);
+        Msg(c0, "OnMouseDrag");
+        Host.Frame();
+        Msg(c0, "OnTriggerEnter", points[0].GetComponent<Collider>());
+        Msg(c0, "OnTriggerExit", points[0].GetComponent<Collider>());
+        Msg(c0, "OnMouseUp");
+        Host.Frames(2);
+        Assert.Equal(0, cases.box2);
+
         // Cases 0 and 1 go to point 0; the second finds it taken and goes back, then takes point 1.
         int[] to = { 0, 0, 1, 2 }, box = { 6, 7, 7, 8 };
         for (int k = 0; k < 4; k++)
@@ -206,6 +216,9 @@ public class LevelTests9
         Host.Seconds(11f, 0.05f);
         Assert.Equal("17km/h", speed.text);
         Assert.Equal(1.8f, cam.speed, 1);
+        Host.PointerUp(engine);
+        Host.Seconds(0.5f, 0.05f);
+        Assert.Equal("7km/h", speed.text);
         Until(() => cam.speed == 0, 0.05f);
         Assert.Equal("0km/h", speed.text);
         Wins();
@@ -297,8 +310,8 @@ public class LevelTests9
         Assert.Equal(0, lines.lineTime);
         Draw(blue, blue + ahead, 12);
         Assert.Equal(1, lines.lineTime);
-        Assert.Equal(21, lines.posBlue.Count);
-        Assert.Equal(blue.z + 8, lines.posBlue[20].z, 3);
+        Assert.Equal(12, lines.posBlue.Count);
+        Assert.Equal(blue.z + 8, lines.posBlue[11].z, 3);
         Draw(yellow, yellow + ahead, 12);
         Assert.Equal(2, lines.lineTime);
         Host.Seconds(2f);
@@ -320,7 +333,7 @@ public class LevelTests9
         Text text = Kid(panel, 2).GetComponent<Text>();
         Draw(fault == 0 ? blue + new Vector3(0, 0, 6) : blue, blue + ahead, 12);
         Draw(yellow, fault == 1 ? yellow + new Vector3(0, 0, 1) : yellow + ahead, 12);
-        Host.Frame();
+        Host.Frames(fault == 2 ? 25 : 1);
         if (fault == 2) Msg(GameObject.Find("yellow").transform, "OnTriggerEnter", GameObject.Find("stone").GetComponent<Collider>());
         for (int i = 0; i < 200 && text.text == ""; i++) Host.Frame();
         Assert.Equal(reason, text.text);
@@ -330,6 +343,7 @@ public class LevelTests9
         Host.Seconds(0.15f);
         Assert.True(Open(UIType.Fail_Panel));
         Assert.False(panel.BlueFinish && panel.YellowFinish);
+        Assert.Equal(fault == 0, panel.isYellowAdd);
         Assert.Empty(Host.Errors);
     }
 

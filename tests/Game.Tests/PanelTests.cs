@@ -138,6 +138,8 @@ public class PanelTests
             hide.animRoot = O("anim", hide.transform);
             hide.foreMask = O("fore", hide.transform, false);
             move = Held("House_Panel", CloseType.MoveOut);
+            move.isScaleAnim = true;
+            move.animRoot = O("anim", move.transform);
             CreateM m = O("M", null, true, typeof(CreateM)).GetComponent<CreateM>();
             m.type = UIType.Fail_Panel;
             m.isNeedGround = true;
@@ -153,6 +155,7 @@ public class PanelTests
         Assert.Equal(4, World.UIRoot.childCount);
 
         hide.SendMessage("CloseThis", hide.gameObject);
+        move.SendMessage("CloseThis", move.gameObject);
         Assert.False(ui.Check(UIType.Collection_Panel));
         Host.Seconds(0.45f);
         Assert.False(hide.gameObject.activeSelf);
@@ -163,6 +166,8 @@ public class PanelTests
         Assert.Same(move, ui.CreateUI(UIType.House_Panel).uiBase);
         Assert.Equal(Vector3.zero, move.transform.localPosition);
         Assert.Same(move.transform, World.UIRoot.GetChild(3));
+        Host.Seconds(0.4f);
+        Assert.Equal(Vector3.one, move.animRoot.transform.localScale);
 
         ui.PopAll(new List<UIType> { UIType.Collection_Panel });
         Assert.Same(hide, ui.PeekUi().uiBase);
@@ -265,6 +270,7 @@ public class PanelTests
     public void SuccessUnlockAndThreeTimesPayOnlyWhenTheAdPlayed()
     {
         Setup(50, .75f);
+        for (int i = 0; i < 23; i++) D.carIndex[i] = true;
         World.Scene(4);
         Success_Panel s = Create<Success_Panel>(UIType.Success_Panel);
         Host.Seconds(0.6f);
@@ -281,6 +287,9 @@ public class PanelTests
         Assert.True(PlayerPrefsX.GetBoolArray("Car")[car]);
         Assert.False(col.activeSelf || C(s, 0, 1, 1).activeSelf);
         Assert.Equal(0, D.box_amount);
+        Host.Click(C(s, 0, 1));
+        Assert.False(col.activeSelf);
+        AdClick(three);
         AdClick(three);
         Host.Seconds(0.8f);
         Assert.Equal(350, PlayerPrefs.GetInt("money"));
@@ -372,6 +381,7 @@ public class PanelTests
         World.Scene(4);
         UnityEngine.Random.InitState(1);
         D.key_light_amount = 1;
+        D.carIndex = Enumerable.Repeat(true, 24).ToArray();
         d = Create<DrawPrizePanel>(UIType.DrawPrizePanel);
         Assert.True(C(d, 4).activeSelf);
         AdClick(C(d, 7, 4));
