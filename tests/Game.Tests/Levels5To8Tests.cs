@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // Levels 5-8: takeoff, cleaning, food order, seats.
-public class LevelTests8
+public class Levels5To8Tests
 {
     static GameObject Tagged(string name, string tag, params Type[] c)
     {

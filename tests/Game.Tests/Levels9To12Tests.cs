@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelTests9
+public class Levels9To12Tests
 {
     static GameObject O(string name, Transform parent, params Type[] c) { return World.Obj(name, parent, c); }
     static T C<T>(string name, Transform parent = null) where T : Component { return O(name, parent, typeof(T)).GetComponent<T>(); }

@@ -8,7 +8,7 @@ using Xunit;
 using Thing = collider.collider_thing;
 
 // Levels 1-4: ticket desk, passport check, ring flight, car loading.
-public class LevelTests1
+public class Levels1To4Tests
 {
     static T C<T>(string name, Transform parent = null, string tag = "Untagged") where T : Component
     {
