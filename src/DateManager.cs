@@ -157,11 +157,11 @@ public class DateManager : Singleton<DateManager>
     }
 
     //钱币事件
-    public void ChangeMoneyAmont(int _index)
+    public void ChangeMoneyAmont(int _amount)
     {
         // A negative argument spends money; there is no check that the balance stays at or above
         // zero.
-        money_amount += _index;
+        money_amount += _amount;
         PlayerPrefs.SetInt("money", money_amount);
     }
     //设置List对象

@@ -124,16 +124,16 @@ public class DrawPrizePanel : UIBase {
         DestroyThis();
     }
 
-    public void GetBoxMoney(int index)
+    public void GetBoxMoney(int amount)
     {
-        StartCoroutine(GetMoney(index));
+        StartCoroutine(GetMoney(amount));
     }
 
-    IEnumerator GetMoney(int _index)
+    IEnumerator GetMoney(int _amount)
     {
-        print("加" + _index);
+        print("加" + _amount);
         int _value = Singleton<DateManager>.Instance.money_amount;
-        Singleton<DateManager>.Instance.ChangeMoneyAmont(_index);
+        Singleton<DateManager>.Instance.ChangeMoneyAmont(_amount);
         // Counts up 10 per frame from the old total, then writes the exact total. From 100 to 125
         // this shows 110, 120 and 130, then 125. If the total drops, the loop never runs.
         while (_value <= Singleton<DateManager>.Instance.money_amount)

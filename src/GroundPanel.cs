@@ -85,9 +85,9 @@ public class GroundPanel : UIBase {
     /// <summary>
     /// Only a value of exactly 1 shows the fly key; any other value hides it.
     /// </summary>
-    public void SetFlyKey(int index)
+    public void SetFlyKey(int amount)
     {
-        if(index==1)
+        if(amount==1)
         { 
             flyKey.SetActive(true);
         }
@@ -98,9 +98,9 @@ public class GroundPanel : UIBase {
     /// Values 0 to 3 light that many of the three slots, and 3 also hides the fly key. Other values
     /// leave the icons unchanged.
     /// </summary>
-    public void SetLightKey(int index)
+    public void SetLightKey(int amount)
     {
-        switch (index)
+        switch (amount)
         {
             case 0:
                 lightKey.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);

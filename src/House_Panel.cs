@@ -118,16 +118,16 @@ public class House_Panel : UIBase
     }
 
     /// <summary>
-    /// Tweens the shown total up to money_amount + _index over 1 second, then commits the coins
+    /// Tweens the shown total up to money_amount + _amount over 1 second, then commits the coins
     /// after a further second.
     /// </summary>
-    IEnumerator GetMoney(int _index)
+    IEnumerator GetMoney(int _amount)
     {
         GetOnline.SetActive(false);
         int i = DateManager.Instance.money_amount;
-        DOTween.To(()=>i, x => i = x, i + _index, 1);
+        DOTween.To(()=>i, x => i = x, i + _amount, 1);
         // Waits for the tween's final value to match; for example 100 + 30 stops at 130.
-        while (i != DateManager.Instance.money_amount + _index) {
+        while (i != DateManager.Instance.money_amount + _amount) {
             money.text = i.ToString();
             yield return null;
         }
@@ -135,7 +135,7 @@ public class House_Panel : UIBase
         yield return new WaitForSeconds(1);
         // The online amount is cleared before the coins are added and saved.
         DateManager.Instance.ReceiveOnline();
-        DateManager.Instance.ChangeMoneyAmont(_index);
+        DateManager.Instance.ChangeMoneyAmont(_amount);
         DateManager.Instance.SaveSuccessAmount();
     }
     public void SetOnLineMoney()

@@ -146,19 +146,19 @@ public class Success_Panel : UIBase
 
     }
     /// <summary>
-    /// _index is the number of coins added, not a multiplier.
+    /// _amount is the number of coins added, not a multiplier.
     /// </summary>
-    IEnumerator GetMoney(int _index)
+    IEnumerator GetMoney(int _amount)
     {
         // The old balance is read before ChangeMoneyAmont so the label counts up from it. For
         // example, 500 with a reward of 200 counts 500 to 700 over 0.75 s.
         int i = DateManager.Instance.money_amount;
-        DateManager.Instance.ChangeMoneyAmont(_index);
+        DateManager.Instance.ChangeMoneyAmont(_amount);
         DateManager.Instance.SaveSuccessAmount();
         GameManager.Instance.AddLevel();
         PlatformHelper.GetSdk().SendEvent("win_level", "level", SceneManager.GetActiveScene().buildIndex.ToString());
         PlatformHelper.GetSdk().SendEvent("sp_finishLevel", "level", SceneManager.GetActiveScene().buildIndex.ToString());
-        DOTween.To(() => i, (x) => i = x, i + _index, 0.75f);
+        DOTween.To(() => i, (x) => i = x, i + _amount, 0.75f);
         // This exits only when the tweened value equals the stored balance. The tween's end value
         // must therefore match what ChangeMoneyAmont stored.
         while (i != DateManager.Instance.money_amount)
@@ -213,32 +213,32 @@ public class Success_Panel : UIBase
     /// <summary>
     /// 获取宝箱
     /// </summary>
-    /// <param name="index"></param>
-    public void AddTreasureBox(float index)
+    /// <param name="amount"></param>
+    public void AddTreasureBox(float amount)
     {
         // The saved fill is shown first, then it steps 0 → 0.5 → 0.75 → 1. The float switch
         // matches exact values only, so any other value, including 1, passes through unchanged.
-        box_image.fillAmount = index;
-        switch (index)
+        box_image.fillAmount = amount;
+        switch (amount)
         {
             case 0:
-                index = 0.5f;
+                amount = 0.5f;
                 break;
             case 0.5f:
-                index = 0.75f;
+                amount = 0.75f;
                 break;
             case 0.75f:
-                index = 1;
+                amount = 1;
                 break;
         }
-        StartCoroutine(UpdateBox(index));
+        StartCoroutine(UpdateBox(amount));
     }
 
-    IEnumerator UpdateBox(float index)
+    IEnumerator UpdateBox(float amount)
     {
         // The new stage is stored before the animation, so leaving mid-fill keeps it.
-        DateManager.Instance.box_amount = index;
-        while (box_image.fillAmount < index)
+        DateManager.Instance.box_amount = amount;
+        while (box_image.fillAmount < amount)
         {
             // Fills at 0.5 per second; 0 to 0.5 takes about one second.
             box_image.fillAmount += 0.5f * Time.deltaTime;
@@ -247,7 +247,7 @@ public class Success_Panel : UIBase
 
         // A full bar shows the marker that cancel and unlock hide, then opens the box without a
         // tap.
-        if (index == 1)
+        if (amount == 1)
         {
             box_image.gameObject.transform.parent.GetChild(1).gameObject.SetActive(true);
             OpenBox(null);
