@@ -41,22 +41,22 @@ public class Car : MonoBehaviour {
 
     //进行次计算更改车的方向
     public float ChangeRotate(int _index) {
-        float num = 0;
+        float angle = 0;
         switch (_index) {
             case 0:
-                num = -180;
+                angle = -180;
                 break;
             case 1:
-                num = 90;
+                angle = 90;
                 break;
             case 2:
-                num = 0;
+                angle = 0;
                 break;
             case 3:
-                num = -90;
+                angle = -90;
                 break;
         }
-        return num;
+        return angle;
     }
 
 

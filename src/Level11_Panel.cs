@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class Level11_Panel : UIBase
 {
     private Transform battery;
-    private Sprite sr;
+    private Sprite segmentSprite;
     public bool isBlueAdd;
     public bool isYellowAdd;
     public bool BlueFinish;
@@ -22,7 +22,7 @@ public class Level11_Panel : UIBase
     {
         battery = transform.GetChild(0);
         // One sprite, taken from the fourth blue segment, is later applied to all eight segments.
-        sr = battery.GetChild(0).GetChild(3).GetComponent<Image>().sprite;
+        segmentSprite = battery.GetChild(0).GetChild(3).GetComponent<Image>().sprite;
         reason = transform.GetChild(2).GetComponent<Text>();
         StartCoroutine(BlueFlash());
         StartCoroutine(YellowFlash());
@@ -60,7 +60,7 @@ public class Level11_Panel : UIBase
 
         for (int i = 0; i < 4; i++)
         {
-            battery.GetChild(0).GetChild(i).GetComponent<Image>().sprite = sr;
+            battery.GetChild(0).GetChild(i).GetComponent<Image>().sprite = segmentSprite;
         }
         
         yield return new WaitForSeconds(0.75f);
@@ -87,7 +87,7 @@ public class Level11_Panel : UIBase
 
         for (int i = 0; i < 4; i++)
         {
-            battery.GetChild(1).GetChild(i).GetComponent<Image>().sprite = sr;
+            battery.GetChild(1).GetChild(i).GetComponent<Image>().sprite = segmentSprite;
         }
 
         yield return new WaitForSeconds(0.75f);
@@ -97,14 +97,14 @@ public class Level11_Panel : UIBase
     /// <summary>
     /// Only the first failure counts; later reasons are ignored so the fail panel is created once.
     /// </summary>
-    public void FailReason(string _name)
+    public void FailReason(string _reason)
     {
         if (isFail)
         {
             return;
         }
         isFail = true;
-        reason.text = _name;
+        reason.text = _reason;
         StartCoroutine(FailReason());
     }
 

@@ -48,7 +48,7 @@ public class LineSet : MonoBehaviour
                     // The vertex count grows on every move event, while path points are stored
                     // only when the ray hits StaticModel.
                     index++;
-                    Vector3 b = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y,1));
+                    Vector3 point = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y,1));
 
 
                     RaycastHit hit;
@@ -68,7 +68,7 @@ public class LineSet : MonoBehaviour
                     }
                     
                     lr.positionCount = index;
-                    lr.SetPosition(index-1, b);
+                    lr.SetPosition(index-1, point);
                 }
 
                 

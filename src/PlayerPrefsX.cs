@@ -57,11 +57,11 @@ public static class PlayerPrefsX
         {
             // A missing key gives an empty array. A piece that doesn't parse throws
             // FormatException, since there is no try here.
-            var files = PlayerPrefs.GetString(key).Split('|');
-            bool[] boolArray = new bool[files.Length];
-            for (int i = 0; i < files.Length; i++)
+            var parts = PlayerPrefs.GetString(key).Split('|');
+            bool[] boolArray = new bool[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
             {
-                boolArray[i] = Convert.ToBoolean(files[i]);
+                boolArray[i] = Convert.ToBoolean(parts[i]);
             }
             return boolArray;
         }
@@ -118,11 +118,11 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var files = PlayerPrefs.GetString(key).Split('|');
-            int[] intArray = new int[files.Length];
-            for (int i = 0; i < files.Length; i++)
+            var parts = PlayerPrefs.GetString(key).Split('|');
+            int[] intArray = new int[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
             {
-                intArray[i] = Convert.ToInt32(files[i]);
+                intArray[i] = Convert.ToInt32(parts[i]);
             }
             return intArray;
         }
@@ -178,11 +178,11 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var files = PlayerPrefs.GetString(key).Split('|');
-            float[] floatArray = new float[files.Length];
-            for (int i = 0; i < files.Length; i++)
+            var parts = PlayerPrefs.GetString(key).Split('|');
+            float[] floatArray = new float[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
             {
-                floatArray[i] = Convert.ToSingle(files[i]);
+                floatArray[i] = Convert.ToSingle(parts[i]);
             }
             return floatArray;
         }
@@ -245,8 +245,8 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var files = PlayerPrefs.GetString(key).Split(separator);
-            return files;
+            var parts = PlayerPrefs.GetString(key).Split(separator);
+            return parts;
         }
         else
         {
@@ -258,8 +258,8 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var files = PlayerPrefs.GetString(key).Split('\n');
-            return files;
+            var parts = PlayerPrefs.GetString(key).Split('\n');
+            return parts;
         }
         else
         {
@@ -274,9 +274,9 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var files = PlayerPrefs.GetString(key).Split(separator);
+            var parts = PlayerPrefs.GetString(key).Split(separator);
 
-            return files;
+            return parts;
         }
         else
         {

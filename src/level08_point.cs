@@ -9,7 +9,7 @@ public class level08_point : MonoBehaviour {
     public GameObject[] pointList = new GameObject[9];
     public List<int> peopleStartList = new List<int>();
     public List<int> peopleEndList = new List<int>();
-    private  int obj;
+    private  int point;
     private void Awake()
     {
         for (int i = 0; i < transform.childCount; i++)
@@ -24,10 +24,10 @@ public class level08_point : MonoBehaviour {
         // Rerolls until the index is unused and differs from the start. The loop needs a free
         // index to end.
         do {
-            obj = Random.Range(0, 9);
-        } while (a== obj||peopleEndList.Contains(obj));
+            point = Random.Range(0, 9);
+        } while (a== point||peopleEndList.Contains(point));
     
-        peopleEndList.Add(obj);
-        return obj;
+        peopleEndList.Add(point);
+        return point;
     }
 }

@@ -33,7 +33,7 @@ public class plugList : MonoBehaviour {
     {
         print("0级难度");
         socket4 manager = GameObject.FindGameObjectWithTag("LevelModel").GetComponent<socket4>();
-        int index2 = 0;
+        int socketIndex = 0;
         for (int i = 0; i < 2; i++)
         {
             GameObject clone = Instantiate(Resources.Load<GameObject>("plug"));
@@ -42,12 +42,12 @@ public class plugList : MonoBehaviour {
             clone.GetComponent<plug>().ChangeColor(manager.colorIndex, ObiRope);
             
             // Skips the two coloured sockets so that both plugs start in grey sockets.
-            while(index2 == manager.pointIndex1 || index2 ==manager.pointIndex2)
+            while(socketIndex == manager.pointIndex1 || socketIndex ==manager.pointIndex2)
             {
-                index2++;
+                socketIndex++;
             }
-            clone.transform.position = manager.transform.GetChild(index2).position + new Vector3(0.06f, 0, 0);
-            index2++;
+            clone.transform.position = manager.transform.GetChild(socketIndex).position + new Vector3(0.06f, 0, 0);
+            socketIndex++;
         }
         SetRopeAngle();
     }
@@ -72,7 +72,7 @@ public class plugList : MonoBehaviour {
         
         for (int i = 0; i < 4; i++)
         {
-            int index2;
+            int socketIndex;
             GameObject clone = Instantiate(Resources.Load<GameObject>("plug"));
             clone.transform.SetParent(transform);
             clone.AddComponent<plug>();
@@ -96,11 +96,11 @@ public class plugList : MonoBehaviour {
             // may be a coloured socket.
             do
             {
-                index2 = Random.Range(0, 9);
-            } while (plugPosition.Contains(index2));
-            plugPosition.Add(index2);
+                socketIndex = Random.Range(0, 9);
+            } while (plugPosition.Contains(socketIndex));
+            plugPosition.Add(socketIndex);
 
-            clone.transform.position = manager.transform.GetChild(index2).position + new Vector3(0.06f, 0, 0);
+            clone.transform.position = manager.transform.GetChild(socketIndex).position + new Vector3(0.06f, 0, 0);
         }
         SetRopeAngle();
     }
@@ -111,7 +111,7 @@ public class plugList : MonoBehaviour {
         
         for (int i = 0; i < 6; i++)
         {
-            int index2;
+            int socketIndex;
             GameObject clone = Instantiate(Resources.Load<GameObject>("plug"));
             clone.transform.SetParent(transform);
             clone.AddComponent<plug>();
@@ -130,11 +130,11 @@ public class plugList : MonoBehaviour {
 
             do
             {
-                index2 = Random.Range(0, 9);
-            } while (plugPosition.Contains(index2));
-            plugPosition.Add(index2);
+                socketIndex = Random.Range(0, 9);
+            } while (plugPosition.Contains(socketIndex));
+            plugPosition.Add(socketIndex);
 
-            clone.transform.position = manager.transform.GetChild(index2).position + new Vector3(0.06f, 0, 0);
+            clone.transform.position = manager.transform.GetChild(socketIndex).position + new Vector3(0.06f, 0, 0);
         }
         SetRopeAngle();
     }
