@@ -52,14 +52,12 @@ public class GameManager : Singleton<GameManager>
     //根据key值获取level值
     public int GetlLevelByKey(int _key)
     {
-        LevelData levelData = GetLevelDataByKey(_key);
-        return levelData.level;
+        return GetLevelDataByKey(_key).level;
     }
     //根据key获取diff
     public int GetDiffByKey(int _key)
     {
-        LevelData levelData = GetLevelDataByKey(_key);
-        return levelData.diff;
+        return GetLevelDataByKey(_key).diff;
     }
 
     //根据序号加载关卡

@@ -37,14 +37,12 @@ public class PlayerPrefsTool
 
     public static bool GetBool(string key, bool defaultValue = false)
     {
-        int value = defaultValue ? 1 : 0;
         // Bools are stored as 1 or 0. Any other stored int, such as 2, reads as false.
-        return PlayerPrefs.GetInt(key, value) == 1 ? true : false;
+        return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
     }
 
     public static void SetBool(string key, bool value)
     {
-        int val = value ? 1 : 0;
-        PlayerPrefs.SetInt(key, val);
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
     }
 }

@@ -14,12 +14,11 @@ public class Util {
     public static GameObject GetGameObjectByPath(string path) {
         // Resources.Load returns null when nothing is found at the path; an error is logged and
         // null is still returned to the caller.
-        UnityEngine.Object obj = Resources.Load(path);
-        GameObject tempName = obj as GameObject;
-        if (tempName == null) {
+        GameObject go = Resources.Load(path) as GameObject;
+        if (go == null) {
             Debug.LogError("resource下对应路径的资源不存在！" + path);
         }
-        return tempName;
+        return go;
     }
     public static object GetObjectByPath(string path) {
         UnityEngine.Object obj = Resources.Load(path);
@@ -80,8 +79,7 @@ public class Util {
 
     public static string GetTimestamp() {
         // Whole seconds since the Unix epoch in UTC, returned as a string.
-        long lTime = Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
-        return lTime.ToString();
+        return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
     }
 
     public static Vector3 WroldPosToRectCanvas(Vector3 worldPos, Camera worldCamera, RectTransform canvasRect, Canvas canvas) {
@@ -103,10 +101,9 @@ public class Util {
 
         // Treats the local origin as the rect's centre. With width 1080 and a 2160-pixel screen, x
         // = 0 maps to (0 + 540) / 1080 * 2160 = 1080.
-        float a = (uiLocalPosition.x + imageWidth / 2) / imageWidth * screenWidth;
-        float b = (uiLocalPosition.y + imageHeight / 2) / imageHeight * screenHeight;
-        Vector3 screenPos = new Vector3(a, b, 0);
-        return screenPos;
+        float x = (uiLocalPosition.x + imageWidth / 2) / imageWidth * screenWidth;
+        float y = (uiLocalPosition.y + imageHeight / 2) / imageHeight * screenHeight;
+        return new Vector3(x, y, 0);
     }
 
     public static Vector3 RectPosToWorldPos(RectTransform canvasRect, Vector3 uiLocalPosition, Camera mainCamera) {

@@ -84,7 +84,6 @@ public class box_2 : MonoBehaviour {
         {
             return;
         }
-        cabinPoint point = other.GetComponent<cabinPoint>();
         // Leaving a point sends the box back to its start, whether dragged or released.
         go_position = start_position;
     }

@@ -20,7 +20,6 @@ public class level11_plane : MonoBehaviour
     private void Start()
     {
         line = GameObject.Find ("Line").GetComponent<LineSet> ();
-        GameObject can = GameObject.FindGameObjectWithTag("3Dcanvas");
 
 
         if(isBlue)
