@@ -86,7 +86,7 @@ public class HouseTests
                 Transform house = World.Obj("house" + i, list.transform).transform;
                 house.localPosition = new Vector3(i * 3 - 12, 0, 0);
                 GameObject sign = World.Obj("sign", house, typeof(BoxCollider), typeof(Buy));
-                sign.layer = 8;
+                sign.layer = LayerMask.NameToLayer("StaticModel");
                 sign.GetComponent<Buy>().a = i;
                 World.Obj("lock", house);
                 World.Obj("model", house).transform.localScale = Vector3.zero;

@@ -260,7 +260,7 @@ public class Levels9To12Tests
             cam.rotation = Quaternion.Euler(90, 0, 0);
             BoxCollider ground = C<BoxCollider>("ground");
             ground.size = new Vector3(40, 0.1f, 40);
-            ground.gameObject.layer = 8;
+            ground.gameObject.layer = LayerMask.NameToLayer("StaticModel");
             set = C<LineSet>("Line");
             set.line = Host.Asset(() => O("line", null, typeof(LineRenderer)));
             set.finger = O("finger", null);
