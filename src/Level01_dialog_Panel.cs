@@ -22,7 +22,7 @@ public class Level01_dialog_Panel : MonoBehaviour
         OpenDialog();
     }
     public void OpenDialog() {
-        string st="北京";
+        string destination="北京";
         // Random.Range(int, int) leaves out its max, so a is 1 to 5, matching what AddCount
         // allows.
         a = Random.Range(1, 6);
@@ -30,26 +30,26 @@ public class Level01_dialog_Panel : MonoBehaviour
         switch (b)
         {
             case 0:
-                st = "北京";
+                destination = "北京";
                 break;
             case 1:
-                st = "上海";
+                destination = "上海";
                 break;
             case 2:
-                st = "桂林";
+                destination = "桂林";
                 break;
             case 3:
-                st = "湖南";
+                destination = "湖南";
                 break;
             case 4:
-                st = "海南";
+                destination = "海南";
                 break;
             case 5:
-                st = "重庆";
+                destination = "重庆";
                 break;
         }
         transform.GetChild(2).GetComponent<Text>().text = a.ToString();
-        transform.GetChild(3).GetComponent<Text>().text = st;
+        transform.GetChild(3).GetComponent<Text>().text = destination;
     }
 
 }

@@ -9,7 +9,7 @@ public class TypeWriterEffectOld : MonoBehaviour
     bool isActive = false;
 
     // 每个字出现的速度
-    float charsPerSecond = 0.05f;
+    float secondsPerChar = 0.05f;
     // 内部变量
     float timer = 0;
 
@@ -50,7 +50,7 @@ public class TypeWriterEffectOld : MonoBehaviour
             latTime = Time.realtimeSinceStartup;
             // At most one character is added per frame, so the effect slows when frames take
             // longer than the interval.
-            if (timer >= (charsPerSecond))
+            if (timer >= (secondsPerChar))
             {
                 timer = 0;
                 currentPos++;

@@ -29,7 +29,7 @@ public class plug : MonoBehaviour
         }
     }
     //1,黄色，2红色，3蓝色
-    public void ChangeColor(int key,GameObject obj)
+    public void ChangeColor(int key,GameObject rope)
     {
         // Keys outside 1 to 3 leave the colour unchanged.
         switch (key)
@@ -53,11 +53,11 @@ public class plug : MonoBehaviour
                 // The matching cable end is taken from the rope object and attached to this plug;
                 // its offset depends on whether the rope's colour group then has one or two
                 // children left.
-                tf = obj.transform.GetChild(2).GetChild(1);
+                tf = rope.transform.GetChild(2).GetChild(1);
                 // After the first plug of a colour takes a cable end, the group has one child
                 // fewer, so the second plug gets the other offset.
                 tf.SetParent (transform);
-                if (obj.transform.GetChild (2).childCount == 2)
+                if (rope.transform.GetChild (2).childCount == 2)
                 {
                     tf.localPosition = new Vector3 (-0.0177f, 0.005f, 0);
                 }
@@ -68,9 +68,9 @@ public class plug : MonoBehaviour
                 break;
             case socket.colorSocket.red:
                 _mesh.material = Resources.Load<Material>("material/plug_red");
-                tf = obj.transform.GetChild (1).GetChild (1);
+                tf = rope.transform.GetChild (1).GetChild (1);
                 tf.SetParent (transform);
-                if (obj.transform.GetChild (1).childCount == 2)
+                if (rope.transform.GetChild (1).childCount == 2)
                 {
                     tf.localPosition = new Vector3 (-0.025f, 0.0115f, 0);
                 }
@@ -81,9 +81,9 @@ public class plug : MonoBehaviour
                 break;
             case socket.colorSocket.blue:
                 _mesh.material = Resources.Load<Material>("material/plug_blue");
-                tf = obj.transform.GetChild (0).GetChild (1);
+                tf = rope.transform.GetChild (0).GetChild (1);
                 tf.SetParent (transform);
-                if (obj.transform.GetChild (0).childCount == 2)
+                if (rope.transform.GetChild (0).childCount == 2)
                 {
                     tf.localPosition = new Vector3 (-0.0191f, 0.0124f, 0.0003f);
                 }

@@ -71,11 +71,11 @@ public class pole_2 : MonoBehaviour, IDragHandler ,IEventSystemHandler
         // Dragging needs the frame to have been clicked, the handle to have been pressed first,
         // and no road hit yet.
         if (panel.click_frame == false || click_pole == false || can_pole == false) return;
-        Vector3 worldRange;
+        Vector3 worldPoint;
         // Converts the touch into a world point on the handle's plane, and only its height is
         // used.
-        RectTransformUtility.ScreenPointToWorldPointInRectangle(pole_rect, eventData.position, eventData.enterEventCamera, out worldRange);
-        pole_rect.position = new Vector3(pole_rect.position.x, worldRange.y, 0);
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(pole_rect, eventData.position, eventData.enterEventCamera, out worldPoint);
+        pole_rect.position = new Vector3(pole_rect.position.x, worldPoint.y, 0);
         panel.finger02.SetActive(false);
     }
 
