@@ -10,7 +10,7 @@ using Thing = collider.collider_thing;
 // Levels 1-4: ticket desk, passport check, ring flight, car loading.
 public class Levels1To4Tests
 {
-    static T C<T>(string name, Transform parent = null, string tag = "Untagged") where T : Component
+    static T Add<T>(string name, Transform parent = null, string tag = "Untagged") where T : Component
     {
         GameObject go = World.Obj(name, parent);
         go.tag = tag;
@@ -24,8 +24,8 @@ public class Levels1To4Tests
     {
         Host.RegisterPrefab("Prefabs/UIPanel/" + type, () =>
         {
-            T p = C<T>(type.ToString());
-            foreach (int k in kids) World.Children(C<Transform>("c", p.transform), k);
+            T p = Add<T>(type.ToString());
+            foreach (int k in kids) World.Children(Add<Transform>("c", p.transform), k);
             if (more != null) more(p);
             return p.gameObject;
         });
@@ -40,7 +40,7 @@ public class Levels1To4Tests
         Panel<Fail_Panel>(UIType.Fail_Panel, null, 3);
     }
 
-    static void Particle() { C<particle>("ps", null, "particle").gameObject.AddComponent<ParticleSystem>(); }
+    static void Particle() { Add<particle>("ps", null, "particle").gameObject.AddComponent<ParticleSystem>(); }
 
     // ---- level 1: ticket desk ----
     static Level01_computer_Panel pc;
@@ -61,18 +61,18 @@ public class Levels1To4Tests
         Level_01_mainPeople mp = null;
         World.Scene(1, () =>
         {
-            C<CreateM>("CreateM").type = UIType.Level01_Panel;
+            Add<CreateM>("CreateM").type = UIType.Level01_Panel;
             Particle();
-            Level01_Camera rig = C<Level01_Camera>("rig");
-            C<Camera>("cam", rig.transform, "MainCamera");
-            C<Transform>("c1", rig.transform);
-            C<Transform>("c2", rig.transform).position = V(0, 0, 1);
-            Transform hints = C<Transform>("hints", null, "3Dcanvas");
+            Level01_Camera rig = Add<Level01_Camera>("rig");
+            Add<Camera>("cam", rig.transform, "MainCamera");
+            Add<Transform>("c1", rig.transform);
+            Add<Transform>("c2", rig.transform).position = V(0, 0, 1);
+            Transform hints = Add<Transform>("hints", null, "3Dcanvas");
             World.Children(hints, 4);
-            Transform box = C<Transform>("box", C<Transform>("3DCanvas"));
-            dialog = C<Level01_dialog_Panel>("dialog", box);
+            Transform box = Add<Transform>("box", Add<Transform>("3DCanvas"));
+            dialog = Add<Level01_dialog_Panel>("dialog", box);
             World.Children(dialog.transform, 4, typeof(Text));
-            pc = C<Level01_computer_Panel>("computer", box);
+            pc = Add<Level01_computer_Panel>("computer", box);
             World.Children(pc.transform, 8);
             World.Children(pc.transform.GetChild(4), 3);
             Kid(pc, 4, 2).AddComponent<Text>().text = "1";
@@ -83,16 +83,16 @@ public class Levels1To4Tests
             places.finger2 = hints.GetChild(1).gameObject;
             for (int i = 1; i < 8; i++) Kid(pc, i).SetActive(false);
             pc._camera = rig.gameObject;
-            pc._entry_key = C<Animator>("key").gameObject;
-            pc.ticket = C<Level01_ticket>("ticket", null, "ticket").gameObject;
+            pc._entry_key = Add<Animator>("key").gameObject;
+            pc.ticket = Add<Level01_ticket>("ticket", null, "ticket").gameObject;
             pc.ticket.AddComponent<BoxCollider>().transform.position = V(0, 0, 2);
             pc.ticket.SetActive(false);
-            mp = C<Level_01_mainPeople>("people");
-            C<Transform>("desk", mp.transform).position = V(0, 0, 0.3f);
-            C<Transform>("exit", mp.transform).position = V(-0.5f, 0, 0.3f);
+            mp = Add<Level_01_mainPeople>("people");
+            Add<Transform>("desk", mp.transform).position = V(0, 0, 0.3f);
+            Add<Transform>("exit", mp.transform).position = V(-0.5f, 0, 0.3f);
             mp.dialog_panel = dialog.gameObject;
             mp.computer_panel = pc.gameObject;
-            hand = C<Level01_triggle>("hand");
+            hand = Add<Level01_triggle>("hand");
             hand._people01 = pc.people = mp.transform;
             dialog.gameObject.SetActive(false);
             pc.gameObject.SetActive(false);
@@ -190,19 +190,19 @@ public class Levels1To4Tests
         World.Scene(2, () =>
         {
             Particle();
-            C<Camera>("cam", null, "MainCamera").transform.position = V(0, 0, -5);
-            World.Children(C<Transform>("hints", null, "3Dcanvas"), 2);
-            mp = C<level02_main_people>("people");
-            for (int i = 0; i < 3; i++) C<Transform>("spot", mp.transform).position = V(i == 2 ? -1 : i, 0, 1);
-            Transform det = C<Transform>("detect");
+            Add<Camera>("cam", null, "MainCamera").transform.position = V(0, 0, -5);
+            World.Children(Add<Transform>("hints", null, "3Dcanvas"), 2);
+            mp = Add<level02_main_people>("people");
+            for (int i = 0; i < 3; i++) Add<Transform>("spot", mp.transform).position = V(i == 2 ? -1 : i, 0, 1);
+            Transform det = Add<Transform>("detect");
             det.position = V(0, 0, -1);
-            C<Transform>("body", det);
-            scan = C<BoxCollider>("scanner", det).gameObject.AddComponent<scanner>();
-            idCard = C<MeshRenderer>("card", det).gameObject.AddComponent<card>();
+            Add<Transform>("body", det);
+            scan = Add<BoxCollider>("scanner", det).gameObject.AddComponent<scanner>();
+            idCard = Add<MeshRenderer>("card", det).gameObject.AddComponent<card>();
             idCard.GetComponent<MeshRenderer>().material = new Material();
             idCard.tf = mp.transform;
             for (int i = 0; i < 8; i++) idCard.peopleCard.Add(new Texture2D(1, 1));
-            mark = C<BoxCollider>("mark", det, "LevelModel").gameObject.AddComponent<SpriteRenderer>();
+            mark = Add<BoxCollider>("mark", det, "LevelModel").gameObject.AddComponent<SpriteRenderer>();
             mark.gameObject.SetActive(false);
         });
         return mp;
@@ -279,11 +279,11 @@ public class Levels1To4Tests
         World.Scene(3, () =>
         {
             Particle();
-            C<Camera>("cam", null, "MainCamera").transform.position = V(0, 1, -5);
-            plane = C<BoxCollider>("plane", null, "Player").gameObject.AddComponent<player>();
+            Add<Camera>("cam", null, "MainCamera").transform.position = V(0, 1, -5);
+            plane = Add<BoxCollider>("plane", null, "Player").gameObject.AddComponent<player>();
             for (int i = 0; i < things.Length; i++)
             {
-                cs[i] = C<collider>("thing");
+                cs[i] = Add<collider>("thing");
                 cs[i].thing = things[i];
                 cs[i].transform.position = V(0, 0, 2 * i + 2);
                 World.Children(cs[i].transform, 2);
@@ -350,20 +350,20 @@ public class Levels1To4Tests
         World.Scene(4, () =>
         {
             Particle();
-            C<CreateM>("CreateM").type = UIType.Level04_Panel;
-            car = C<level04_car>("Car");
-            Transform body = C<Transform>("body", car.transform);
+            Add<CreateM>("CreateM").type = UIType.Level04_Panel;
+            car = Add<level04_car>("Car");
+            Transform body = Add<Transform>("body", car.transform);
             World.Children(body, 3);
             Kid(body, 2).AddComponent<BoxCollider>().tag = "Respawn";
             foreach (Vector3 v in new[] { V(-4, 0, 0), V(0, 0, 0), V(0, 0, 5), V(3, 0, 5), V(3, 0, 0) })
-                C<Transform>("point", car.transform).position = v;
-            car.explodePoint = C<Transform>("boom");
+                Add<Transform>("point", car.transform).position = v;
+            car.explodePoint = Add<Transform>("boom");
             car.explodePoint.position = V(0, -1, 0);
-            list = C<level04_peopleList>("people");
-            list.peoplePoint = C<Transform>("points");
-            C<Transform>("stop", list.peoplePoint);
-            C<Transform>("gate", list.peoplePoint).position = V(0, 0, 6);
-            gates = new Collider[] { C<BoxCollider>("carTriggle", body), C<BoxCollider>("planeTriggle", list.peoplePoint.GetChild(1)) };
+            list = Add<level04_peopleList>("people");
+            list.peoplePoint = Add<Transform>("points");
+            Add<Transform>("stop", list.peoplePoint);
+            Add<Transform>("gate", list.peoplePoint).position = V(0, 0, 6);
+            gates = new Collider[] { Add<BoxCollider>("carTriggle", body), Add<BoxCollider>("planeTriggle", list.peoplePoint.GetChild(1)) };
             for (int i = 0; i < n; i++)
                 World.Obj("man", list.transform, typeof(NavMeshAgent), typeof(SphereCollider), typeof(Rigidbody)).transform.position = V(0.6f + 0.5f * i, 0, 0);
         });

@@ -5,8 +5,8 @@ using Xunit;
 
 public class Levels9To12Tests
 {
-    static GameObject O(string name, Transform parent, params Type[] c) { return World.Obj(name, parent, c); }
-    static T C<T>(string name, Transform parent = null) where T : Component { return O(name, parent, typeof(T)).GetComponent<T>(); }
+    static GameObject Obj(string name, Transform parent, params Type[] c) { return World.Obj(name, parent, c); }
+    static T Add<T>(string name, Transform parent = null) where T : Component { return Obj(name, parent, typeof(T)).GetComponent<T>(); }
     static bool Open(UIType t) { return UIManager.Instance.Check(t); }
     static GameObject Kid(Component c, params int[] path) { return World.Child(c.gameObject, path); }
     static void Msg(Component c, string m, object arg = null) { c.SendMessage(m, arg); }
@@ -15,7 +15,7 @@ public class Levels9To12Tests
     {
         Host.RegisterPrefab("Prefabs/UIPanel/" + typeof(T).Name, () =>
         {
-            GameObject p = O(typeof(T).Name, null, typeof(T));
+            GameObject p = Obj(typeof(T).Name, null, typeof(T));
             p.tag = "mainPanel";
             build(p.transform);
             return p;
@@ -33,28 +33,28 @@ public class Levels9To12Tests
         DateManager.Instance.key_light_amount = 0;
         Host.RegisterPrefab("Prefabs/UIPanel/Fail_Panel", () =>
         {
-            GameObject p = O("Fail_Panel", null, typeof(Fail_Panel));
-            World.Children(O("bg", p.transform).transform, 3, typeof(Image));
+            GameObject p = Obj("Fail_Panel", null, typeof(Fail_Panel));
+            World.Children(Obj("bg", p.transform).transform, 3, typeof(Image));
             return p;
         });
         Host.RegisterPrefab("Prefabs/UIPanel/Success_Panel", () =>
         {
-            Success_Panel p = C<Success_Panel>("Success_Panel");
-            Transform bg = O("bg", p.transform).transform;
+            Success_Panel p = Add<Success_Panel>("Success_Panel");
+            Transform bg = Obj("bg", p.transform).transform;
             World.Children(bg, 7, typeof(Image));
             foreach (int i in new[] { 0, 1, 6 }) World.Children(bg.GetChild(i), 5, typeof(Image));
             bg.GetChild(6).gameObject.SetActive(false);
             p.box_image = bg.GetChild(1).GetChild(0).GetComponent<Image>();
-            p.money = C<Text>("money", bg);
+            p.money = Add<Text>("money", bg);
             p.cancel = Kid(bg, 6, 3);
             p.unLock = Kid(bg, 6, 4);
             return p.gameObject;
         });
         World.Scene(index, () =>
         {
-            C<CreateM>("CreateM").type = type;
-            O("particle", null, typeof(ParticleSystem), typeof(particle)).tag = "particle";
-            O("Camera", null, typeof(Camera)).tag = "MainCamera";
+            Add<CreateM>("CreateM").type = type;
+            Obj("particle", null, typeof(ParticleSystem), typeof(particle)).tag = "particle";
+            Obj("Camera", null, typeof(Camera)).tag = "MainCamera";
             build();
         });
         Host.Frame();
@@ -84,23 +84,23 @@ public class Levels9To12Tests
         Panel<Level09_Panel>(t => { World.Children(t, 3, typeof(Text)); Kid(t, 1).SetActive(false); Kid(t, 2).SetActive(false); });
         Level(9, UIType.Level09_Panel, () =>
         {
-            fingers = C<fingerList>("fingers");
+            fingers = Add<fingerList>("fingers");
             fingers.tag = "3Dcanvas";
             World.Children(fingers.transform, 6);
             for (int i = 1; i < 6; i++) Kid(fingers, i).SetActive(false);
-            cases = C<caseList>("cases");
-            for (int i = 0; i < 2; i++) C<cabin>("cabin" + i, cases.transform).canClock = true;
-            for (int i = 0; i < 4; i++) O("box" + i, cases.transform, typeof(BoxCollider), typeof(box_1)).GetComponent<box_1>().index = i;
+            cases = Add<caseList>("cases");
+            for (int i = 0; i < 2; i++) Add<cabin>("cabin" + i, cases.transform).canClock = true;
+            for (int i = 0; i < 4; i++) Obj("box" + i, cases.transform, typeof(BoxCollider), typeof(box_1)).GetComponent<box_1>().index = i;
             for (int i = 0; i < 3; i++)
             {
-                GameObject c = O("case" + i, cases.transform, typeof(BoxCollider), typeof(box_2));
-                points[i] = O("point" + i, null, typeof(BoxCollider), typeof(cabinPoint)).transform;
+                GameObject c = Obj("case" + i, cases.transform, typeof(BoxCollider), typeof(box_2));
+                points[i] = Obj("point" + i, null, typeof(BoxCollider), typeof(cabinPoint)).transform;
                 c.transform.position = new Vector3(i, 0, 4);
                 points[i].position = new Vector3(i, 1, 6);
                 points[i].tag = c.tag = "LevelModel";
                 c.SetActive(false);
             }
-            O("people", null, typeof(Animator), typeof(level09_people));
+            Obj("people", null, typeof(Animator), typeof(level09_people));
         });
         Level09_Panel panel = UIManager.Instance.GetPanelByType(UIType.Level09_Panel).uiBase as Level09_Panel;
         cabin first = cases.transform.GetChild(0).GetComponent<cabin>(), second = cases.transform.GetChild(1).GetComponent<cabin>();
@@ -167,15 +167,15 @@ public class Levels9To12Tests
         Panel<Level10_Panel>(t =>
         {
             for (int i = 0; i < 14; i++)
-                O("c" + i, t, i == 4 ? typeof(pole_2) : i == 5 || i == 6 ? typeof(Text) : typeof(Image)).SetActive(i > 0 && i < 8);
-            for (int i = 0; i < 3; i++) O("p" + i, t.GetChild(4), typeof(Image)).transform.position = new Vector3(0, new[] { 200, 300, 100 }[i], 0);
+                Obj("c" + i, t, i == 4 ? typeof(pole_2) : i == 5 || i == 6 ? typeof(Text) : typeof(Image)).SetActive(i > 0 && i < 8);
+            for (int i = 0; i < 3; i++) Obj("p" + i, t.GetChild(4), typeof(Image)).transform.position = new Vector3(0, new[] { 200, 300, 100 }[i], 0);
             for (int i = 0; i < 4; i++) t.GetComponent<Level10_Panel>().sprite_list.Add(World.Sprite(i));
         });
         Level(10, UIType.Level10_Panel, () =>
         {
-            O("camera", null, typeof(BoxCollider), typeof(level10_targetCamera)).GetComponent<level10_targetCamera>().speed = 50;
-            O("road", null, typeof(BoxCollider));
-            O("hill", null, typeof(BoxCollider));
+            Obj("camera", null, typeof(BoxCollider), typeof(level10_targetCamera)).GetComponent<level10_targetCamera>().speed = 50;
+            Obj("road", null, typeof(BoxCollider));
+            Obj("hill", null, typeof(BoxCollider));
         });
         return GameObject.Find("camera").GetComponent<level10_targetCamera>();
     }
@@ -248,32 +248,32 @@ public class Levels9To12Tests
         LineSet set = null;
         Panel<Level11_Panel>(t =>
         {
-            Transform battery = O("battery", t).transform;
-            for (int i = 0; i < 2; i++) World.Children(O("cell" + i, battery).transform, 4, typeof(Image));
-            O("c1", t);
-            C<Text>("reason", t).transform.localScale = Vector3.zero;
+            Transform battery = Obj("battery", t).transform;
+            for (int i = 0; i < 2; i++) World.Children(Obj("cell" + i, battery).transform, 4, typeof(Image));
+            Obj("c1", t);
+            Add<Text>("reason", t).transform.localScale = Vector3.zero;
         });
         Level(11, UIType.Level11_Panel, () =>
         {
             Transform cam = GameObject.Find("Camera").transform;
             cam.position = new Vector3(0, 20, 0);
             cam.rotation = Quaternion.Euler(90, 0, 0);
-            BoxCollider ground = C<BoxCollider>("ground");
+            BoxCollider ground = Add<BoxCollider>("ground");
             ground.size = new Vector3(40, 0.1f, 40);
             ground.gameObject.layer = LayerMask.NameToLayer("StaticModel");
-            set = C<LineSet>("Line");
-            set.line = Host.Asset(() => O("line", null, typeof(LineRenderer)));
-            set.finger = O("finger", null);
-            Transform level = O("level11", null).transform;
-            O("yellowEnd", level).transform.position = yellow + ahead;
-            O("blueEnd", level).transform.position = blue + ahead;
+            set = Add<LineSet>("Line");
+            set.line = Host.Asset(() => Obj("line", null, typeof(LineRenderer)));
+            set.finger = Obj("finger", null);
+            Transform level = Obj("level11", null).transform;
+            Obj("yellowEnd", level).transform.position = yellow + ahead;
+            Obj("blueEnd", level).transform.position = blue + ahead;
             foreach (bool b in new[] { true, false })
             {
-                level11_plane p = O(b ? "blue" : "yellow", null, typeof(SphereCollider), typeof(level11_plane)).GetComponent<level11_plane>();
+                level11_plane p = Obj(b ? "blue" : "yellow", null, typeof(SphereCollider), typeof(level11_plane)).GetComponent<level11_plane>();
                 p.isBlue = b;
                 p.transform.position = b ? blue : yellow;
             }
-            O("stone", null, typeof(SphereCollider), typeof(level11_stone)).tag = "LevelModel";
+            Obj("stone", null, typeof(SphereCollider), typeof(level11_stone)).tag = "LevelModel";
         });
         lines = set;
         return GameObject.FindGameObjectWithTag("mainPanel").GetComponent<Level11_Panel>();
@@ -362,11 +362,11 @@ public class Levels9To12Tests
         foreach (int n in new[] { 4, 9 })
             Host.RegisterPrefab("socket" + n, () =>
             {
-                GameObject board = O("socket" + n, null, n == 4 ? typeof(socket4) : typeof(socket9));
+                GameObject board = Obj("socket" + n, null, n == 4 ? typeof(socket4) : typeof(socket9));
                 board.tag = "LevelModel";
                 for (int i = 0; i < n; i++)
                 {
-                    GameObject s = O("s" + i, board.transform, typeof(MeshRenderer), typeof(BoxCollider));
+                    GameObject s = Obj("s" + i, board.transform, typeof(MeshRenderer), typeof(BoxCollider));
                     s.tag = "ticket";
                     s.transform.localPosition = new Vector3(i % 3 * 0.2f, i / 3 * 0.2f, 0);
                 }
@@ -374,24 +374,24 @@ public class Levels9To12Tests
             });
         Host.RegisterPrefab("plug", () =>
         {
-            GameObject p = O("plug", null, typeof(MeshRenderer), typeof(BoxCollider));
+            GameObject p = Obj("plug", null, typeof(MeshRenderer), typeof(BoxCollider));
             p.tag = "Player";
-            O("head", p.transform);
+            Obj("head", p.transform);
             return p;
         });
         Panel<Level12_Panel>(t => { });
         Level(12, UIType.Level12_Panel, () =>
         {
             Camera.main.cullingMask = 1;
-            start = C<level12_start>("start").transform;
-            O("door", start);
-            O("point", start).transform.position = new Vector3(0, 0, 2);
-            doorCamera = C<Camera>("doorCamera");
+            start = Add<level12_start>("start").transform;
+            Obj("door", start);
+            Obj("point", start).transform.position = new Vector3(0, 0, 2);
+            doorCamera = Add<Camera>("doorCamera");
             start.GetComponent<level12_start>().doorCamera = doorCamera;
-            C<socketManager>("socketManager");
-            rope = O("rope", null).transform;
-            for (int i = 0; i < 3; i++) World.Children(O("group" + i, rope).transform, 3);
-            plugs = C<plugList>("plugs");
+            Add<socketManager>("socketManager");
+            rope = Obj("rope", null).transform;
+            for (int i = 0; i < 3; i++) World.Children(Obj("group" + i, rope).transform, 3);
+            plugs = Add<plugList>("plugs");
             plugs.ObiRope = rope.gameObject;
         });
         Host.Frame();

@@ -26,20 +26,20 @@ public class PanelTests
         Host.Frames(5);
     }
 
-    static GameObject O(string name, Transform parent, bool active = true, params Type[] c)
+    static GameObject Obj(string name, Transform parent, bool active = true, params Type[] c)
     {
         GameObject go = World.Obj(name, parent, c);
         go.SetActive(active);
         return go;
     }
 
-    static GameObject C(Component c, params int[] path) { return World.Child(c.gameObject, path); }
+    static GameObject Kid(Component c, params int[] path) { return World.Child(c.gameObject, path); }
 
     static void Prefab<T>(UIType type, Action<T, Transform> fill) where T : UIBase
     {
         Host.RegisterPrefab("Prefabs/UIPanel/" + type, () =>
         {
-            T p = O(type.ToString(), null, true, typeof(RectTransform), typeof(T)).GetComponent<T>();
+            T p = Obj(type.ToString(), null, true, typeof(RectTransform), typeof(T)).GetComponent<T>();
             fill(p, p.transform);
             return p.gameObject;
         });
@@ -57,54 +57,54 @@ public class PanelTests
         PlayerPrefs.SetInt("level", GameManager.Instance.index = level);
         d.carIndex = new bool[24];
         Time.timeScale = 1;
-        Prefab<Fail_Panel>(UIType.Fail_Panel, (p, t) => World.Children(O("f", t).transform, 3));
+        Prefab<Fail_Panel>(UIType.Fail_Panel, (p, t) => World.Children(Obj("f", t).transform, 3));
         Prefab<GroundPanel>(UIType.GroundPanel, (p, t) =>
         {
             World.Children(t, 10);
-            p.flyKey = C(p, 0); p.lightKey = C(p, 1); p.skip = C(p, 2); p.reset = C(p, 3); p.reset_panel = C(p, 4); p.priv = C(p, 5);
+            p.flyKey = Kid(p, 0); p.lightKey = Kid(p, 1); p.skip = Kid(p, 2); p.reset = Kid(p, 3); p.reset_panel = Kid(p, 4); p.priv = Kid(p, 5);
             World.Children(p.lightKey.transform, 3);
-            foreach (Transform slot in p.lightKey.transform) O("lit", slot, false);
-            p.reset_button = O("ok", p.reset_panel.transform);
+            foreach (Transform slot in p.lightKey.transform) Obj("lit", slot, false);
+            p.reset_button = Obj("ok", p.reset_panel.transform);
             p.reset_panel.SetActive(false);
-            C(p, 9).SetActive(false);
-            C(p, 8).AddComponent<Text>();
+            Kid(p, 9).SetActive(false);
+            Kid(p, 8).AddComponent<Text>();
         });
         Prefab<Success_Panel>(UIType.Success_Panel, (p, t) =>
         {
-            Transform c = O("c", t).transform;
-            World.Children(O("x", c).transform, 3);
-            Transform box = O("box", c).transform;
-            p.box_image = O("bar", box, true, typeof(Image)).GetComponent<Image>();
-            O("marker", box, false);
+            Transform c = Obj("c", t).transform;
+            World.Children(Obj("x", c).transform, 3);
+            Transform box = Obj("box", c).transform;
+            p.box_image = Obj("bar", box, true, typeof(Image)).GetComponent<Image>();
+            Obj("marker", box, false);
             World.Children(c, 3);
-            O("airport", c);
-            Transform col = O("collection", c, false).transform;
+            Obj("airport", c);
+            Transform col = Obj("collection", c, false).transform;
             World.Children(col, 2);
-            O("car", col, true, typeof(Image));
-            p.cancel = O("cancel", col);
-            p.unLock = O("unlock", col);
-            p.money = O("money", t, true, typeof(Text)).GetComponent<Text>();
+            Obj("car", col, true, typeof(Image));
+            p.cancel = Obj("cancel", col);
+            p.unLock = Obj("unlock", col);
+            p.money = Obj("money", t, true, typeof(Text)).GetComponent<Text>();
         });
         Prefab<DrawPrizePanel>(UIType.DrawPrizePanel, (p, t) =>
         {
             World.Children(t, 2);
-            O("money", t, true, typeof(Text));
-            Transform keys = O("key_frame", t).transform;
-            for (int i = 0; i < 5; i++) O("k", keys, i < 3);
-            O("dark", t, false);
-            O("lit", t, false, typeof(Image));
-            O("x", t);
-            Transform grid = O("grid", t).transform;
+            Obj("money", t, true, typeof(Text));
+            Transform keys = Obj("key_frame", t).transform;
+            for (int i = 0; i < 5; i++) Obj("k", keys, i < 3);
+            Obj("dark", t, false);
+            Obj("lit", t, false, typeof(Image));
+            Obj("x", t);
+            Transform grid = Obj("grid", t).transform;
             for (int i = 0; i < 9; i++)
             {
-                reward_box b = O("b", grid, true, typeof(reward_box)).GetComponent<reward_box>();
+                reward_box b = Obj("b", grid, true, typeof(reward_box)).GetComponent<reward_box>();
                 b.isBigReward = i == 4;
-                Transform content = O("content", b.transform).transform;
-                O("car", content, false, typeof(Image));
-                O("t", O("coins", content, false).transform, true, typeof(Text));
-                O("lid", b.transform);
+                Transform content = Obj("content", b.transform).transform;
+                Obj("car", content, false, typeof(Image));
+                Obj("t", Obj("coins", content, false).transform, true, typeof(Text));
+                Obj("lid", b.transform);
             }
-            Transform row = O("row", t, false).transform;
+            Transform row = Obj("row", t, false).transform;
             World.Children(row, 3);
             row.GetChild(2).gameObject.SetActive(false);
         });
@@ -120,7 +120,7 @@ public class PanelTests
 
     static UIBase Held(string name, CloseType close)
     {
-        UIBase b = O(name, World.UIRoot, true, typeof(UIBase)).GetComponent<UIBase>();
+        UIBase b = Obj(name, World.UIRoot, true, typeof(UIBase)).GetComponent<UIBase>();
         b.closeType = close;
         return b;
     }
@@ -129,18 +129,18 @@ public class PanelTests
     public void PanelStackCreatesReusesPopsAndAnimates()
     {
         Setup();
-        Host.RegisterPrefab("Prefabs/mask", () => O("mask", null, true, typeof(Image)));
+        Host.RegisterPrefab("Prefabs/mask", () => Obj("mask", null, true, typeof(Image)));
         UIBase hide = null, move = null;
         World.Scene(3, () =>
         {
             hide = Held("Collection_Panel", CloseType.Hide);
             hide.isScaleAnim = true;
-            hide.animRoot = O("anim", hide.transform);
-            hide.foreMask = O("fore", hide.transform, false);
+            hide.animRoot = Obj("anim", hide.transform);
+            hide.foreMask = Obj("fore", hide.transform, false);
             move = Held("House_Panel", CloseType.MoveOut);
             move.isScaleAnim = true;
-            move.animRoot = O("anim", move.transform);
-            CreateM m = O("M", null, true, typeof(CreateM)).GetComponent<CreateM>();
+            move.animRoot = Obj("anim", move.transform);
+            CreateM m = Obj("M", null, true, typeof(CreateM)).GetComponent<CreateM>();
             m.type = UIType.Fail_Panel;
             m.isNeedGround = true;
         });
@@ -191,14 +191,14 @@ public class PanelTests
         PlayerPrefs.SetInt("FlyKey", 1);
         World.Scene(6);
         GroundPanel g = Create<GroundPanel>(UIType.GroundPanel);
-        Assert.Equal("第7关", C(g, 8).GetComponent<Text>().text);
+        Assert.Equal("第7关", Kid(g, 8).GetComponent<Text>().text);
         Assert.True(g.flyKey.activeSelf);
         Assert.Equal("110", Lit(g));
         Host.Click(g.flyKey);
         Assert.False(g.flyKey.activeSelf);
         Assert.Equal("111", Lit(g));
         Host.Click(g.priv);
-        Assert.True(C(g, 9).activeSelf);
+        Assert.True(Kid(g, 9).activeSelf);
 
         Host.Click(g.skip);
         Host.Frames(5);
@@ -231,7 +231,7 @@ public class PanelTests
     {
         Setup(50, .75f);
         for (int i = 0; i < 24; i++) D.carIndex[i] = i != 5;
-        World.Scene(4, () => O("fx", null, true, typeof(ParticleSystem), typeof(particle)).tag = "particle");
+        World.Scene(4, () => Obj("fx", null, true, typeof(ParticleSystem), typeof(particle)).tag = "particle");
         GameObject.FindGameObjectWithTag("particle").GetComponent<particle>().StartPlay();
         Host.Seconds(0.9f);
         Assert.False(UIManager.Instance.Check(UIType.Success_Panel));
@@ -241,9 +241,9 @@ public class PanelTests
         Assert.False(UIManager.Instance.Check(UIType.DrawPrizePanel));
         Host.Seconds(0.6f);
         Assert.Equal(1f, D.box_amount);
-        GameObject col = C(s, 0, 6), marker = C(s, 0, 1, 1);
+        GameObject col = Kid(s, 0, 6), marker = Kid(s, 0, 1, 1);
         Assert.True(col.activeSelf && marker.activeSelf);
-        Assert.Equal(5, Car(C(s, 0, 6, 2)));
+        Assert.Equal(5, Car(Kid(s, 0, 6, 2)));
 
         Host.Click(s.cancel);
         Assert.False(col.activeSelf || marker.activeSelf);
@@ -251,8 +251,8 @@ public class PanelTests
         Host.Seconds(0.7f);
         Assert.Equal(0, s.box_image.fillAmount);
 
-        GameObject one = C(s, 0, 0, 2);
-        Host.Click(C(s, 0, 0, 1));
+        GameObject one = Kid(s, 0, 0, 2);
+        Host.Click(Kid(s, 0, 0, 1));
         Host.Click(one);
         Host.Click(one);
         Assert.Equal(150, D.money_amount);
@@ -274,8 +274,8 @@ public class PanelTests
         World.Scene(4);
         Success_Panel s = Create<Success_Panel>(UIType.Success_Panel);
         Host.Seconds(0.6f);
-        GameObject col = C(s, 0, 6), three = C(s, 0, 0, 0);
-        int car = Car(C(s, 0, 6, 2));
+        GameObject col = Kid(s, 0, 6), three = Kid(s, 0, 0, 0);
+        int car = Car(Kid(s, 0, 6, 2));
         Host.Click(s.unLock);
         Host.Click(three);
         Host.Frames(5);
@@ -285,9 +285,9 @@ public class PanelTests
 
         AdClick(s.unLock);
         Assert.True(PlayerPrefsX.GetBoolArray("Car")[car]);
-        Assert.False(col.activeSelf || C(s, 0, 1, 1).activeSelf);
+        Assert.False(col.activeSelf || Kid(s, 0, 1, 1).activeSelf);
         Assert.Equal(0, D.box_amount);
-        Host.Click(C(s, 0, 1));
+        Host.Click(Kid(s, 0, 1));
         Assert.False(col.activeSelf);
         AdClick(three);
         AdClick(three);
@@ -306,14 +306,14 @@ public class PanelTests
         Host.Seconds(1.1f);
         Assert.Equal(.5f, D.box_amount);
         Assert.True(s.box_image.fillAmount >= .5f);
-        Host.Click(C(s, 0, 5));
+        Host.Click(Kid(s, 0, 5));
         Host.Frames(3);
         Assert.Equal(13, Scene);
         Assert.Equal(5, PlayerPrefs.GetInt("level"));
         s = Create<Success_Panel>(UIType.Success_Panel);
         Host.Seconds(0.6f);
         Assert.Equal(.75f, D.box_amount);
-        Assert.False(C(s, 0, 6).activeSelf);
+        Assert.False(Kid(s, 0, 6).activeSelf);
     }
 
     [Fact]
@@ -329,7 +329,7 @@ public class PanelTests
         Java(false);
         Assert.Contains("fail_level{level:\"5\"}", Plugin.Events);
         Assert.Contains("sp_failLevel{level:\"5\"}", Plugin.Events);
-        Host.Click(C(f, 0, 2));
+        Host.Click(Kid(f, 0, 2));
         Host.Frame();
         Assert.True(Time.timeScale == 1 && loads == 2 && f == null);
     }
@@ -343,36 +343,36 @@ public class PanelTests
         Success_Panel s = Create<Success_Panel>(UIType.Success_Panel);
         DrawPrizePanel d = (DrawPrizePanel)UIManager.Instance.GetPanelByType(UIType.DrawPrizePanel).uiBase;
         Assert.Same(d.transform, World.UIRoot.GetChild(1));
-        Assert.True(C(d, 5).activeSelf);
+        Assert.True(Kid(d, 5).activeSelf);
         reward_box[] boxes = d.GetComponentsInChildren<reward_box>();
-        int prize = Car(C(d, 5));
-        Assert.Equal(prize, Car(C(boxes[4], 0, 0)));
+        int prize = Car(Kid(d, 5));
+        Assert.Equal(prize, Car(Kid(boxes[4], 0, 0)));
         AdClick(boxes[4].gameObject);
         Assert.True(D.carIndex[prize]);
 
-        GameObject keys = C(d, 3), row = C(d, 8);
+        GameObject keys = Kid(d, 3), row = Kid(d, 8);
         int coins = 0, cars = 0;
         for (int i = 0; i < 8; i++)
         {
             if (i == 3)
             {
-                Assert.True(row.activeSelf && !keys.activeSelf && !C(d, 8, 2).activeSelf);
-                AdClick(C(d, 8, 0));
+                Assert.True(row.activeSelf && !keys.activeSelf && !Kid(d, 8, 2).activeSelf);
+                AdClick(Kid(d, 8, 0));
                 Assert.False(row.activeSelf);
                 Assert.Equal(5, D.key_light_amount);
             }
             reward_box b = boxes[i < 4 ? i : i + 1];
             Host.Click(b.gameObject);
-            Assert.False(C(keys.transform, D.key_light_amount).activeSelf);
+            Assert.False(Kid(keys.transform, D.key_light_amount).activeSelf);
             if (b.a > 0) coins += b.b;
-            else { Assert.True(D.carIndex[Car(C(b, 0, 0))]); cars++; }
+            else { Assert.True(D.carIndex[Car(Kid(b, 0, 0))]); cars++; }
         }
         Host.Frames(60);
         Assert.True(cars > 0 && coins > 0);
         Assert.Equal(coins, D.money_amount);
-        Assert.Equal(coins.ToString(), C(d, 2).GetComponent<Text>().text);
-        Assert.True(row.activeSelf && C(d, 8, 2).activeSelf && !C(d, 8, 0).activeSelf);
-        Host.Click(C(d, 8, 2));
+        Assert.Equal(coins.ToString(), Kid(d, 2).GetComponent<Text>().text);
+        Assert.True(row.activeSelf && Kid(d, 8, 2).activeSelf && !Kid(d, 8, 0).activeSelf);
+        Host.Click(Kid(d, 8, 2));
         Host.Frame();
         Assert.Equal(coins.ToString(), s.money.text);
         Assert.True(d == null);
@@ -383,8 +383,8 @@ public class PanelTests
         D.key_light_amount = 1;
         D.carIndex = Enumerable.Repeat(true, 24).ToArray();
         d = Create<DrawPrizePanel>(UIType.DrawPrizePanel);
-        Assert.True(C(d, 4).activeSelf);
-        AdClick(C(d, 7, 4));
+        Assert.True(Kid(d, 4).activeSelf);
+        AdClick(Kid(d, 7, 4));
         Assert.Equal(coins + 500, D.money_amount);
     }
 }
