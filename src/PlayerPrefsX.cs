@@ -245,8 +245,7 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var parts = PlayerPrefs.GetString(key).Split(separator);
-            return parts;
+            return PlayerPrefs.GetString(key).Split(separator);
         }
         else
         {
@@ -258,8 +257,7 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var parts = PlayerPrefs.GetString(key).Split('\n');
-            return parts;
+            return PlayerPrefs.GetString(key).Split('\n');
         }
         else
         {
@@ -274,9 +272,7 @@ public static class PlayerPrefsX
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var parts = PlayerPrefs.GetString(key).Split(separator);
-
-            return parts;
+            return PlayerPrefs.GetString(key).Split(separator);
         }
         else
         {
